@@ -422,7 +422,7 @@ public class PinballCadetMissionManager : TrickBehaviour2D
     }
 
     // TOTAL:
-    public static void IncreaseTotalStars(int amount)
+    public static void IncreaseTotalStars(int amount = 1)
     {
         IncreaseAmount(GlobalDeclarations.TotalStars, amount);
     }
@@ -432,7 +432,7 @@ public class PinballCadetMissionManager : TrickBehaviour2D
         return GetAmount(GlobalDeclarations.TotalStars);
     }
 
-    public static void IncreaseTotalTargets(int amount)
+    public static void IncreaseTotalTargets(int amount = 1)
     {
         IncreaseAmount(GlobalDeclarations.TotalTargets, amount);
     }
@@ -442,7 +442,7 @@ public class PinballCadetMissionManager : TrickBehaviour2D
         return GetAmount(GlobalDeclarations.TotalTargets);
     }
 
-    public static void IncreaseTotalPoints(int amount)
+    public static void IncreaseTotalPoints(int amount = 1)
     {
         IncreaseAmount(GlobalDeclarations.TotalPoints, amount);
     }
@@ -452,7 +452,7 @@ public class PinballCadetMissionManager : TrickBehaviour2D
         return GetAmount(GlobalDeclarations.TotalPoints);
     }
 
-    public static void IncreaseTotalSeats(int amount)
+    public static void IncreaseTotalSeats(int amount = 1)
     {
         IncreaseAmount(GlobalDeclarations.TotalSeats, amount);
     }
@@ -462,7 +462,7 @@ public class PinballCadetMissionManager : TrickBehaviour2D
         return GetAmount(GlobalDeclarations.TotalSeats);
     }
 
-    public static void IncreaseTotalBoxes(int amount)
+    public static void IncreaseTotalBoxes(int amount = 1)
     {
         IncreaseAmount(GlobalDeclarations.TotalBoxes, amount);
     }
@@ -472,7 +472,7 @@ public class PinballCadetMissionManager : TrickBehaviour2D
         return GetAmount(GlobalDeclarations.TotalBoxes);
     }
 
-    public static void IncreaseTotalEnergy(int amount)
+    public static void IncreaseTotalEnergy(int amount = 1)
     {
         IncreaseAmount(GlobalDeclarations.TotalEnergy, amount);
     }

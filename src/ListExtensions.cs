@@ -1,0 +1,22 @@
+using System.Collections.Generic;
+
+/// <summary>
+/// Extension methods for lists.
+/// </summary>
+public static class ListExtensions
+{
+	/// <summary>
+	/// Shuffles the list in place (Fisher-Yates) with UnityEngine.Random, so Random.InitState makes
+	/// the order repeatable.
+	/// </summary>
+	public static void Shuffle<T>(this IList<T> list)
+	{
+		for (int i = list.Count - 1; i > 0; i--)
+		{
+			int j = UnityEngine.Random.Range(0, i + 1);
+			T temp = list[i];
+			list[i] = list[j];
+			list[j] = temp;
+		}
+	}
+}

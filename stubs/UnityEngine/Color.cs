@@ -1,0 +1,173 @@
+// Stand-in for UnityEngine's Color, Color32, Bounds and Rect: plain value types with Unity's members and
+// approximate ==. No colour spaces (linear/gamma) and no HSV.
+using System;
+using System.Globalization;
+
+namespace UnityEngine
+{
+	public partial struct Color : IEquatable<Color>
+	{
+		public float r;
+		public float g;
+		public float b;
+		public float a;
+
+		public Color(float r, float g, float b, float a) { this.r = r; this.g = g; this.b = b; this.a = a; }
+		public Color(float r, float g, float b) : this(r, g, b, 1f) { }
+
+		public float this[int index]
+		{
+			get { switch (index) { case 0: return r; case 1: return g; case 2: return b; case 3: return a; default: throw new IndexOutOfRangeException("Invalid Color index(" + index + ")!"); } }
+			set { switch (index) { case 0: r = value; break; case 1: g = value; break; case 2: b = value; break; case 3: a = value; break; default: throw new IndexOutOfRangeException("Invalid Color index(" + index + ")!"); } }
+		}
+
+		public static Color white => new Color(1f, 1f, 1f, 1f);
+		public static Color black => new Color(0f, 0f, 0f, 1f);
+		public static Color red => new Color(1f, 0f, 0f, 1f);
+		public static Color green => new Color(0f, 1f, 0f, 1f);
+		public static Color blue => new Color(0f, 0f, 1f, 1f);
+		public static Color yellow => new Color(1f, 0.921568632f, 0.0156862754f, 1f);
+		public static Color cyan => new Color(0f, 1f, 1f, 1f);
+		public static Color magenta => new Color(1f, 0f, 1f, 1f);
+		public static Color gray => new Color(0.5f, 0.5f, 0.5f, 1f);
+		public static Color grey => new Color(0.5f, 0.5f, 0.5f, 1f);
+		public static Color clear => new Color(0f, 0f, 0f, 0f);
+
+		public float grayscale => 0.299f * r + 0.587f * g + 0.114f * b;
+		public float maxColorComponent => Math.Max(Math.Max(r, g), b);
+
+		public static Color Lerp(Color a, Color b, float t) => LerpUnclamped(a, b, Mathf.Clamp01(t));
+		public static Color LerpUnclamped(Color a, Color b, float t) => new Color(a.r + (b.r - a.r) * t, a.g + (b.g - a.g) * t, a.b + (b.b - a.b) * t, a.a + (b.a - a.a) * t);
+
+		public static Color operator +(Color a, Color b) => new Color(a.r + b.r, a.g + b.g, a.b + b.b, a.a + b.a);
+		public static Color operator -(Color a, Color b) => new Color(a.r - b.r, a.g - b.g, a.b - b.b, a.a - b.a);
+		public static Color operator *(Color a, Color b) => new Color(a.r * b.r, a.g * b.g, a.b * b.b, a.a * b.a);
+		public static Color operator *(Color a, float d) => new Color(a.r * d, a.g * d, a.b * d, a.a * d);
+		public static Color operator *(float d, Color a) => a * d;
+		public static Color operator /(Color a, float d) => new Color(a.r / d, a.g / d, a.b / d, a.a / d);
+		public static bool operator ==(Color lhs, Color rhs) => (Vector4)lhs == (Vector4)rhs;
+		public static bool operator !=(Color lhs, Color rhs) => !(lhs == rhs);
+
+		public static implicit operator Vector4(Color c) => new Vector4(c.r, c.g, c.b, c.a);
+		public static implicit operator Color(Vector4 v) => new Color(v.x, v.y, v.z, v.w);
+
+		public bool Equals(Color other) => r.Equals(other.r) && g.Equals(other.g) && b.Equals(other.b) && a.Equals(other.a);
+		public override bool Equals(object other) => other is Color c && Equals(c);
+		public override int GetHashCode() => ((Vector4)this).GetHashCode();
+		public override string ToString() => string.Format(CultureInfo.InvariantCulture, "RGBA({0:F3}, {1:F3}, {2:F3}, {3:F3})", r, g, b, a);
+	}
+
+	public partial struct Color32
+	{
+		public byte r;
+		public byte g;
+		public byte b;
+		public byte a;
+
+		public Color32(byte r, byte g, byte b, byte a) { this.r = r; this.g = g; this.b = b; this.a = a; }
+
+		public static implicit operator Color32(Color c) => new Color32(ToByte(c.r), ToByte(c.g), ToByte(c.b), ToByte(c.a));
+		public static implicit operator Color(Color32 c) => new Color(c.r / 255f, c.g / 255f, c.b / 255f, c.a / 255f);
+
+		static byte ToByte(float f) => (byte)Math.Round(Mathf.Clamp01(f) * 255f);
+
+		public static Color32 Lerp(Color32 a, Color32 b, float t)
+		{
+			t = Mathf.Clamp01(t);
+			return new Color32((byte)(a.r + (b.r - a.r) * t), (byte)(a.g + (b.g - a.g) * t), (byte)(a.b + (b.b - a.b) * t), (byte)(a.a + (b.a - a.a) * t));
+		}
+
+		public override string ToString() => string.Format(CultureInfo.InvariantCulture, "RGBA({0}, {1}, {2}, {3})", r, g, b, a);
+	}
+
+	public partial struct Bounds : IEquatable<Bounds>
+	{
+		Vector3 m_Center;
+		Vector3 m_Extents;
+
+		public Bounds(Vector3 center, Vector3 size) { m_Center = center; m_Extents = size * 0.5f; }
+
+		public Vector3 center { get => m_Center; set => m_Center = value; }
+		public Vector3 extents { get => m_Extents; set => m_Extents = value; }
+		public Vector3 size { get => m_Extents * 2f; set => m_Extents = value * 0.5f; }
+		public Vector3 min { get => m_Center - m_Extents; set => SetMinMax(value, max); }
+		public Vector3 max { get => m_Center + m_Extents; set => SetMinMax(min, value); }
+
+		public void SetMinMax(Vector3 min, Vector3 max)
+		{
+			m_Extents = (max - min) * 0.5f;
+			m_Center = min + m_Extents;
+		}
+
+		public void Encapsulate(Vector3 point) => SetMinMax(Vector3.Min(min, point), Vector3.Max(max, point));
+		public void Encapsulate(Bounds bounds) { Encapsulate(bounds.min); Encapsulate(bounds.max); }
+		public void Expand(float amount) { m_Extents += new Vector3(amount, amount, amount) * 0.5f; }
+		public void Expand(Vector3 amount) { m_Extents += amount * 0.5f; }
+
+		public bool Contains(Vector3 point)
+		{
+			Vector3 lo = min, hi = max;
+			return point.x >= lo.x && point.x <= hi.x && point.y >= lo.y && point.y <= hi.y && point.z >= lo.z && point.z <= hi.z;
+		}
+
+		public bool Intersects(Bounds bounds)
+		{
+			return min.x <= bounds.max.x && max.x >= bounds.min.x && min.y <= bounds.max.y && max.y >= bounds.min.y
+				&& min.z <= bounds.max.z && max.z >= bounds.min.z;
+		}
+
+		public Vector3 ClosestPoint(Vector3 point) => Vector3.Max(min, Vector3.Min(max, point));
+
+		public static bool operator ==(Bounds lhs, Bounds rhs) => lhs.center == rhs.center && lhs.extents == rhs.extents;
+		public static bool operator !=(Bounds lhs, Bounds rhs) => !(lhs == rhs);
+
+		public bool Equals(Bounds other) => m_Center.Equals(other.m_Center) && m_Extents.Equals(other.m_Extents);
+		public override bool Equals(object other) => other is Bounds b && Equals(b);
+		public override int GetHashCode() => m_Center.GetHashCode() ^ (m_Extents.GetHashCode() << 2);
+		public override string ToString() => "Center: " + m_Center + ", Extents: " + m_Extents;
+	}
+
+	public partial struct Rect : IEquatable<Rect>
+	{
+		float m_XMin;
+		float m_YMin;
+		float m_Width;
+		float m_Height;
+
+		public Rect(float x, float y, float width, float height) { m_XMin = x; m_YMin = y; m_Width = width; m_Height = height; }
+		public Rect(Vector2 position, Vector2 size) : this(position.x, position.y, size.x, size.y) { }
+
+		public static Rect zero => new Rect(0f, 0f, 0f, 0f);
+		public static Rect MinMaxRect(float xmin, float ymin, float xmax, float ymax) => new Rect(xmin, ymin, xmax - xmin, ymax - ymin);
+
+		public float x { get => m_XMin; set => m_XMin = value; }
+		public float y { get => m_YMin; set => m_YMin = value; }
+		public float width { get => m_Width; set => m_Width = value; }
+		public float height { get => m_Height; set => m_Height = value; }
+		public Vector2 position { get => new Vector2(m_XMin, m_YMin); set { m_XMin = value.x; m_YMin = value.y; } }
+		public Vector2 size { get => new Vector2(m_Width, m_Height); set { m_Width = value.x; m_Height = value.y; } }
+		public Vector2 center { get => new Vector2(m_XMin + m_Width / 2f, m_YMin + m_Height / 2f); set { m_XMin = value.x - m_Width / 2f; m_YMin = value.y - m_Height / 2f; } }
+		public Vector2 min { get => new Vector2(xMin, yMin); set { xMin = value.x; yMin = value.y; } }
+		public Vector2 max { get => new Vector2(xMax, yMax); set { xMax = value.x; yMax = value.y; } }
+
+		public float xMin { get => m_XMin; set { float old = xMax; m_XMin = value; m_Width = old - m_XMin; } }
+		public float yMin { get => m_YMin; set { float old = yMax; m_YMin = value; m_Height = old - m_YMin; } }
+		public float xMax { get => m_Width + m_XMin; set => m_Width = value - m_XMin; }
+		public float yMax { get => m_Height + m_YMin; set => m_Height = value - m_YMin; }
+
+		public void Set(float x, float y, float width, float height) { m_XMin = x; m_YMin = y; m_Width = width; m_Height = height; }
+
+		public bool Contains(Vector2 point) => point.x >= xMin && point.x < xMax && point.y >= yMin && point.y < yMax;
+		public bool Contains(Vector3 point) => Contains((Vector2)point);
+
+		public bool Overlaps(Rect other) => other.xMax > xMin && other.xMin < xMax && other.yMax > yMin && other.yMin < yMax;
+
+		public static bool operator ==(Rect lhs, Rect rhs) => lhs.x == rhs.x && lhs.y == rhs.y && lhs.width == rhs.width && lhs.height == rhs.height;
+		public static bool operator !=(Rect lhs, Rect rhs) => !(lhs == rhs);
+
+		public bool Equals(Rect other) => this == other;
+		public override bool Equals(object other) => other is Rect r && Equals(r);
+		public override int GetHashCode() => x.GetHashCode() ^ (width.GetHashCode() << 2) ^ (y.GetHashCode() >> 2) ^ (height.GetHashCode() >> 1);
+		public override string ToString() => string.Format(CultureInfo.InvariantCulture, "(x:{0:F2}, y:{1:F2}, width:{2:F2}, height:{3:F2})", x, y, width, height);
+	}
+}
