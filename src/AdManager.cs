@@ -103,6 +103,8 @@ public class AdManager : TrickBehaviour2D
 	{
 		EventHandler<EventArgs> callback = _rewarded ? null : _onSkippedOrClosed;
 		StopListening();
+		// VideoReward.AdStartedCallback pauses the game's sounds for the video; they come back when it closes.
+		MusicManager.Instance.SetPause(false);
 		if (callback != null)
 			callback(this, args);
 	}

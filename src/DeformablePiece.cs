@@ -2,8 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// A piece of the worm boss. Each BALL hit takes one Life and the piece is destroyed at 0. The head can
-/// be hurt only once it is the last piece left; when it is destroyed the boss is dying and its
-/// ShootingTargetGroup is told.
+/// be hurt only once it is the last piece left; when it is destroyed the boss is dying, its
+/// ShootingTargetGroup is told and the whole worm is removed.
 /// </summary>
 public class DeformablePiece : TrickBehaviour2D
 {
@@ -77,6 +77,9 @@ public class DeformablePiece : TrickBehaviour2D
 			if (Manager != null)
 			{
 				Manager.NotifyTargetDown();
+				// The rest of the worm goes with its head: the pooled worm that ShootingTargetGroup spawned holds
+				// the head at BossController/Head.
+				Destroy(transform.parent.parent.gameObject);
 			}
 		}
 		Destroy(gameObject);

@@ -104,6 +104,9 @@ public class LevelController : TrickBehaviour2D {
 
 	public void OnLevelUIDismiss(bool skipCameraEntrance = false)
 	{
+		// Start froze the game while the intro showed.
+		Time.timeScale = 1f;
+
 		GameLogic2d.AreFlippersDisabled = false;
 		
 		LevelElements.SetActive(true);

@@ -11,6 +11,8 @@ public class MultiBallGate : TrickBehaviour2D
 	[Tooltip("Blocks the lane while the gate is closed; optional")]
 	public GameObject Blocker;
 	public int ExtraBalls = 2;
+	[Tooltip("The gate lights, one a switch: lit by PinballCadetMissionManager.ActivateButton")]
+	public Animator[] Lights;
 
 	private bool _isOpen;
 	private bool _isMultiBallRunning;
@@ -21,6 +23,12 @@ public class MultiBallGate : TrickBehaviour2D
 		PinballCadetMissionManager.MultiBallGate = this;
 		_isOpen = false;
 		_isMultiBallRunning = false;
+	}
+
+	void Start()
+	{
+		// Registered in Start, because the mission manager empties its light list in Awake.
+		PinballCadetMissionManager.Instance.MultiBallGateLights.AddRange(Lights);
 	}
 
 	public void OpenGate()

@@ -1098,7 +1098,6 @@ public class MusicManager : TrickBehaviour2D
 
             }
 
-            var index = currentAudioSource;
             if (_lockedSounds.Count < audios.Length)
             {
                 // Only search for a free source while at least one is unlocked; otherwise the loop
@@ -1114,6 +1113,7 @@ public class MusicManager : TrickBehaviour2D
                 }
             }
 
+            var index = currentAudioSource;
             // Round robin: with SoundBufferSize 3, a fourth sound started while the first three
             // still play takes over source 0 and cuts the first one off.
             audios[currentAudioSource].clip = sound;

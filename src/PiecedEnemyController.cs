@@ -44,6 +44,8 @@ public class PiecedEnemyController : TrickBehaviour2D
         for (int i = EnemyPieces.Length - 1; i >= 0; i--)
         {
             var deformablePiece = EnemyPieces[i];
+            // Removed pieces count too: Update counts them among the destroyed ones.
+            _initialPieces++;
 
             if (i > PinballCadetMissionManager.CurrentTargetsLevel)
             {
@@ -52,7 +54,6 @@ public class PiecedEnemyController : TrickBehaviour2D
             else
             {
                 _totalLife += deformablePiece.Life;
-                _initialPieces++;
 
                 if (deformablePiece.IsHeadPiece)
                 {

@@ -28,9 +28,11 @@ public class Score : TrickBehaviour2D
             // Stops coroutines and invokes left over from the previous use before resetting.
             StopAllCoroutines();
             CancelInvoke();
+            // Back to the pool when its life is over (nothing else recycles a pop-up).
+            Invoke("RecycleIn", lifeTime);
 
             ScoreAnimation.transform.localScale = Vector3.one;
-            ScoreAnimation.transform.position = Vector3.zero;
+            ScoreAnimation.transform.localPosition = Vector3.zero;
 
             for (int i = 0; i < ScoreSprites.Length; i++)
             {

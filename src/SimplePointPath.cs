@@ -125,7 +125,7 @@ public class SimplePointPath : TrickBehaviour2D, IFollowPath
                     .SetEase(Ease.Linear)
                     .SetLoops(Loop ? -1 : 1)
                     .OnComplete(NotifyObservers)
-                    .SetId(PathWalker.GetInstanceID() + "move");
+                    .SetId(walker.GetInstanceID() + "move");
             }
             catch (Exception)
             {

@@ -36,6 +36,7 @@ namespace UnityEngine
 				if (m_enabled == value) return;
 				m_enabled = value;
 				if (this is MonoBehaviour mb) Engine.UpdateScript(mb);
+				else if (this is AudioSource audio) audio.Refresh();
 			}
 		}
 

@@ -70,6 +70,8 @@ namespace UnityEngine
 				Host.Scripts.Add(mb);
 				Engine.UpdateScript(mb);
 			}
+			else if (c is AudioSource audio) audio.Refresh();
+			else if (c is ParticleSystem particles) particles.Refresh();
 		}
 
 		public Component GetComponent(Type type)

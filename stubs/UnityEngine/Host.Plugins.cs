@@ -5,6 +5,7 @@ namespace UnityEngine
 	{
 		static partial void UpdatePlugins(float deltaTime, float unscaledDeltaTime)
 		{
+			Animator.HostUpdate(deltaTime);
 			MovementEffects.Timing.HostUpdate(deltaTime);
 			DG.Tweening.DOTween.HostUpdate(deltaTime, unscaledDeltaTime);
 		}

@@ -1,6 +1,7 @@
 // Stand-in for UnityEngine's media assets and players: AudioClip, AudioSource, Animator,
 // RuntimeAnimatorController, AnimationClip, Sprite, Texture2D, Material, Shader. Nothing is decoded, played or
 // animated: players record their state (clip playing, state played, parameters, colours) for the game and tests.
+// An AudioSource starts (playOnAwake) when it becomes enabled on an active object and stops when it stops being so.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -24,6 +25,19 @@ namespace UnityEngine
 		public bool mute { get; set; }
 		public float time { get; set; }
 		public bool isPlaying { get; private set; }
+
+		bool m_on;   // enabled on an active scene object, as last seen
+
+		// As in Unity: becoming enabled and active starts a playOnAwake source with a clip; disabling stops it.
+		internal void Refresh()
+		{
+			if (Engine.Suspend > 0) return;
+			bool on = m_enabled && !m_destroyed && m_gameObject.activeInHierarchy && !m_gameObject.IsAsset;
+			if (on == m_on) return;
+			m_on = on;
+			if (!on) Stop();
+			else if (playOnAwake && clip != null) Play();
+		}
 
 		public void Play()
 		{
@@ -80,7 +94,11 @@ namespace UnityEngine
 		// Host side: the last state asked for with Play (null before any).
 		public string CurrentState { get; private set; }
 
-		public void Play(string stateName, int layer = -1, float normalizedTime = float.NegativeInfinity) => CurrentState = stateName;
+		public void Play(string stateName, int layer = -1, float normalizedTime = float.NegativeInfinity)
+		{
+			CurrentState = stateName;
+			EnterState(normalizedTime);
+		}
 
 		void Set(string name, object value)
 		{

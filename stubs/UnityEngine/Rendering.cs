@@ -1,7 +1,8 @@
 // Stand-in for UnityEngine's renderers, ParticleSystem and Camera. Nothing is drawn: renderers keep their
 // state (enabled, sorting, material, colour, sprite, line points); a ParticleSystem plays for `duration`
-// seconds of game time after Play() unless `loop` (default false here) is set; Camera.main is the first enabled
-// camera tagged "MainCamera" and maps screen <-> world orthographically around its position (z passed through).
+// seconds of game time after Play() (or activation, with playOnAwake) unless `loop` (default false here) is
+// set; Camera.main is the first enabled camera tagged "MainCamera" and maps screen <-> world orthographically
+// around its position (z passed through).
 namespace UnityEngine
 {
 	public partial class Renderer : Component
@@ -107,6 +108,20 @@ namespace UnityEngine
 		public Color startColor { get; set; } = Color.white;
 		public float duration { get; set; } = 5f;
 		public bool loop { get; set; }
+		public bool playOnAwake { get; set; } = true;
+
+		bool m_on;   // on an active scene object, as last seen
+
+		// As in Unity: a playOnAwake system starts when its object becomes active; deactivation stops it.
+		internal void Refresh()
+		{
+			if (Engine.Suspend > 0) return;
+			bool on = !m_destroyed && m_gameObject.activeInHierarchy && !m_gameObject.IsAsset;
+			if (on == m_on) return;
+			m_on = on;
+			if (!on) Stop();
+			else if (playOnAwake) Play();
+		}
 
 		public bool isPlaying => m_Playing && (loop || Time.time - m_StartTime < duration);
 		public bool isPaused => m_Paused;
