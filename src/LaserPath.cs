@@ -51,6 +51,8 @@ public class LaserPath : TrickBehaviour2D {
 	private void Start() {
 		if(RegisterWithBoardManager && BoardStateManager.Instance != null) 
 			BoardStateManager.Instance.NeonPath.Add(LinePathRenderer);
+		DrawPath();
+		ChangeColor();
 	}
 
 	private void DrawPath() {

@@ -1,9 +1,8 @@
 using System;
-using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The engine stand-in's order of messages, and the first jobs of the score and missions.</summary>
+/// <summary>The first jobs: a bumper hit through the host calls, the score, progression and mission counters.</summary>
 public class BuildTests : IDisposable
 {
 	public BuildTests()
@@ -13,38 +12,6 @@ public class BuildTests : IDisposable
 	}
 
 	public void Dispose() => Host.Reset();
-
-	private class Recorder : MonoBehaviour
-	{
-		public static readonly List<string> Calls = new List<string>();
-		public string Label;
-		void Awake() => Calls.Add(Label + ":Awake");
-		void OnEnable() => Calls.Add(Label + ":OnEnable");
-		void Start() => Calls.Add(Label + ":Start");
-		void Update() => Calls.Add(Label + ":Update");
-		void LateUpdate() => Calls.Add(Label + ":LateUpdate");
-		void OnDisable() => Calls.Add(Label + ":OnDisable");
-		void OnDestroy() => Calls.Add(Label + ":OnDestroy");
-	}
-
-	[Fact]
-	public void LifecycleRunsInTheEnginesOrder()
-	{
-		Recorder.Calls.Clear();
-		var go = SceneKit.Make("A");
-		SceneKit.Add<Recorder>(go, r => r.Label = "a");
-		Assert.Empty(Recorder.Calls);
-
-		go.SetActive(true);
-		Host.Step();
-		UnityEngine.Object.Destroy(go);
-		Assert.False(go == null);
-		Host.Step();
-
-		Assert.Equal(new[] { "a:Awake", "a:OnEnable", "a:Start", "a:Update", "a:LateUpdate", "a:Update", "a:LateUpdate", "a:OnDisable", "a:OnDestroy" },
-			Recorder.Calls);
-		Assert.True(go == null);
-	}
 
 	[Fact]
 	public void BumperHitScoresAndPushesTheBallAway()

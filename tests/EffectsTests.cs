@@ -173,6 +173,8 @@ public class EffectsTests : IDisposable
 		var grid = BoardStateManager.Instance.BackgroundGrid = SceneKit.Add<VectorGrid>(Live("Grid"));
 		var area = Obj<BallInAreaTrigger>("Area");
 		var laser = Obj<LaserPath>("Laser", null, default, typeof(LineRenderer));
+		SceneKit.Make("P0", laser.gameObject);
+		SceneKit.Make("P1", laser.gameObject).transform.position = V(0, 3);
 		var light = Obj<ColorChangingLight>("ColorLight", l => l.animator = SceneKit.Animator(l.gameObject, "Green", "Yellow", "Red", "Blue"));
 		var walls = new List<GameObject> { Live("Wall1"), Live("Wall2") };
 		var gate = Obj<DisableObjectsOnTrigger>("Gate", d => d.CollidersToDisable = walls);
@@ -187,7 +189,16 @@ public class EffectsTests : IDisposable
 		Host.Step();
 
 		Assert.Equal(("Green", planets), (lights.CurrentState, PlanetManager.Instance));
-		Assert.Contains(laser.GetComponent<LineRenderer>(), BoardStateManager.Instance.NeonPath);
+		var line = laser.GetComponent<LineRenderer>();
+		Assert.Contains(line, BoardStateManager.Instance.NeonPath);
+		var points = new Vector3[2];
+		Assert.Equal(2, line.GetPositions(points));
+		Assert.Equal(new[] { Vector3.zero, V(0, 3) }, points);
+		// The neon pulses from opaque white down to half alpha over three seconds, then back up.
+		Host.Run(2.95f);
+		Assert.InRange(line.startColor.a, 0.5f, 0.52f);
+		Host.Run(1.5f);
+		Assert.InRange(line.endColor.a, 0.6f, 0.9f);
 		Assert.Equal((V(0, 5), 3f, Color.red), (grid.Lights.Single().Position, grid.Lights[0].Radius, grid.Lights[0].Color));
 		Assert.Empty(grid.Forces);
 
