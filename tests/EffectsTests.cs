@@ -238,17 +238,7 @@ public class EffectsTests : IDisposable
 		Host.Step();
 		var ball = SceneKit.Ball(Vector3.zero);
 
-		flipper.FlipUp();
-		Assert.False(flipper.IsUp());
-		Host.Trigger(vicinity, ball);
-		flipper.FlipUp();
-		Assert.True(flipper.IsUp());
-		flipper.FlipDown();
-		Host.TriggerExit(vicinity, ball);
-		flipper.FlipUp();
-		Assert.False(flipper.IsUp());
-
-		// A ball inside when multiball starts no longer counts; a switched-off vicinity comes back.
+		// (BoardTests covers the vicinity itself.) A ball inside when multiball starts no longer counts; a switched-off vicinity comes back.
 		Host.Trigger(vicinity, ball);
 		vicinity.SetActive(false);
 		multiball.EnableObjects();
