@@ -385,7 +385,7 @@ public static class GlobalDeclarations
 
 	public static readonly Vector3 BumperForceVector = new Vector3(15f, 15f, 0f);
 	public static readonly Vector3 SlingshotForceVector = new Vector3(12f, 12f, 0f);
-	public static readonly Vector3 InteractiveBlockForceDirectionVector = new Vector3(0.5f, 1f, 0f);
+	public static readonly Vector3 InteractiveBlockForceDirectionVector = new Vector3(10f, 15f, 0f);
 	/// <summary>
 	/// White with zero alpha: score digits start fully transparent.
 	/// </summary>

@@ -113,9 +113,9 @@ public class ProgressTests : IDisposable
 	public void GetMultiplierShowsItsSpriteAndClampsTheGlobalMultiplier()
 	{
 		Managers();
-		var prefab = new GameObject("Mult", typeof(SpriteRenderer), typeof(Multiplier));
+		var prefab = SceneKit.Prefab("Mult", typeof(SpriteRenderer), typeof(Multiplier));
 		new GameObject("Sparks", typeof(ParticleSystem)).transform.SetParent(prefab.transform, false);
-		TrickPoolManager.Instance.MultiplierPrefab = Host.Prefab(prefab);
+		TrickPoolManager.Instance.MultiplierPrefab = prefab;
 
 		Ball2d.GlobalScoreMultiplier = 2;
 		var shown = ScoreManager.Instance.GetMultiplier(2);

@@ -18,8 +18,8 @@ namespace UnityEngine
 
 	public partial class Animator
 	{
-		string m_state;   // the state playing: the last one played, or the default state (CurrentState stays null)
-		float m_stateTime;
+		[System.NonSerialized] string m_state;   // the state playing: the last one played, or the default state (CurrentState stays null)
+		[System.NonSerialized] float m_stateTime;
 
 		void EnterState(float normalizedTime)
 		{

@@ -155,7 +155,7 @@ namespace UnityEngine
 			GameObject source = original as GameObject ?? (original as Component)?.m_gameObject;
 			if (source is null)
 			{
-				var copy = (Object)typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(original, null);
+				var copy = original is Material mat ? new Material(mat) : (Object)typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(original, null);
 				copy.m_id = Object.NextId();
 				copy.m_name = original.m_name + "(Clone)";
 				return copy;
@@ -205,13 +205,14 @@ namespace UnityEngine
 			return go;
 		}
 
-		// All instance fields below the stand-in base classes (their bookkeeping is not copied).
+		// All instance fields below the stand-in base classes (their bookkeeping is not copied), except [NonSerialized]
+		// ones, which Unity does not copy either (the stand-ins' runtime playback state).
 		static void CopyFields(Component from, Component to, Dictionary<object, Object> map)
 		{
 			const BindingFlags flags = BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
 			for (Type t = from.GetType(); t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType)
 				foreach (FieldInfo f in t.GetFields(flags))
-					f.SetValue(to, Remap(f.GetValue(from), map));
+					if (!f.IsDefined(typeof(NonSerializedAttribute), false)) f.SetValue(to, Remap(f.GetValue(from), map));
 		}
 
 		static object Remap(object value, Dictionary<object, Object> map)

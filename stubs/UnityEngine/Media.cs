@@ -13,7 +13,7 @@ namespace UnityEngine
 
 	public partial class AudioSource : Behaviour
 	{
-		bool m_paused;
+		[System.NonSerialized] bool m_paused;
 
 		public AudioClip clip { get; set; }
 		public float volume { get; set; } = 1f;
@@ -24,9 +24,9 @@ namespace UnityEngine
 		public bool playOnAwake { get; set; } = true;
 		public bool mute { get; set; }
 		public float time { get; set; }
-		public bool isPlaying { get; private set; }
+		[field: System.NonSerialized] public bool isPlaying { get; private set; }
 
-		bool m_on;   // enabled on an active scene object, as last seen
+		[System.NonSerialized] bool m_on;   // enabled on an active scene object, as last seen
 
 		// As in Unity: becoming enabled and active starts a playOnAwake source with a clip; disabling stops it.
 		internal void Refresh()
@@ -92,7 +92,7 @@ namespace UnityEngine
 		public float speed { get; set; } = 1f;
 
 		// Host side: the last state asked for with Play (null before any).
-		public string CurrentState { get; private set; }
+		[field: System.NonSerialized] public string CurrentState { get; private set; }
 
 		public void Play(string stateName, int layer = -1, float normalizedTime = float.NegativeInfinity)
 		{

@@ -8,7 +8,7 @@ namespace UnityEngine
 	public partial class Renderer : Component
 	{
 		Material m_Material;
-		bool m_Instanced;
+		[System.NonSerialized] bool m_Instanced;
 
 		public bool enabled { get; set; } = true;
 		public bool isVisible { get; set; } = true;
@@ -100,17 +100,17 @@ namespace UnityEngine
 
 	public partial class ParticleSystem : Component
 	{
-		bool m_Playing;
-		bool m_Paused;
-		float m_StartTime;
-		float m_PausedAt;
+		[System.NonSerialized] bool m_Playing;
+		[System.NonSerialized] bool m_Paused;
+		[System.NonSerialized] float m_StartTime;
+		[System.NonSerialized] float m_PausedAt;
 
 		public Color startColor { get; set; } = Color.white;
 		public float duration { get; set; } = 5f;
 		public bool loop { get; set; }
 		public bool playOnAwake { get; set; } = true;
 
-		bool m_on;   // on an active scene object, as last seen
+		[System.NonSerialized] bool m_on;   // on an active scene object, as last seen
 
 		// As in Unity: a playOnAwake system starts when its object becomes active; deactivation stops it.
 		internal void Refresh()
