@@ -22,6 +22,9 @@ namespace UnityEngine
 		public T[] GetComponentsInChildren<T>() => m_gameObject.GetComponentsInChildren<T>(false);
 		public T[] GetComponentsInChildren<T>(bool includeInactive) => m_gameObject.GetComponentsInChildren<T>(includeInactive);
 		public T GetComponentInParent<T>() => m_gameObject.GetComponentInParent<T>();
+
+		// Follows a change of the component's enabled or active state; overridden where the engine acts on it.
+		internal virtual void Refresh() { }
 	}
 
 	public partial class Behaviour : Component
@@ -35,8 +38,7 @@ namespace UnityEngine
 			{
 				if (m_enabled == value) return;
 				m_enabled = value;
-				if (this is MonoBehaviour mb) Engine.UpdateScript(mb);
-				else if (this is AudioSource audio) audio.Refresh();
+				Refresh();
 			}
 		}
 
@@ -48,6 +50,8 @@ namespace UnityEngine
 		internal bool m_awoken;   // Awake sent
 		internal bool m_live;     // OnEnable sent, OnDisable not yet
 		internal bool m_started;  // Start sent
+
+		internal override void Refresh() => Engine.UpdateScript(this);
 
 		public static void print(object message) => Debug.Log(message);
 

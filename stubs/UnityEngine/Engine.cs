@@ -55,9 +55,7 @@ namespace UnityEngine
 		{
 			if (Suspend > 0 || go.m_destroyed) return;
 			foreach (Component c in go.m_components.ToArray())
-				if (c is MonoBehaviour mb) UpdateScript(mb);
-				else if (c is AudioSource audio) audio.Refresh();
-				else if (c is ParticleSystem particles) particles.Refresh();
+				c.Refresh();
 			foreach (Transform child in go.m_transform.m_children.ToArray())
 				Refresh(child.m_gameObject);
 		}

@@ -65,13 +65,8 @@ namespace UnityEngine
 		{
 			c.m_gameObject = this;
 			m_components.Add(c);
-			if (c is MonoBehaviour mb)
-			{
-				Host.Scripts.Add(mb);
-				Engine.UpdateScript(mb);
-			}
-			else if (c is AudioSource audio) audio.Refresh();
-			else if (c is ParticleSystem particles) particles.Refresh();
+			if (c is MonoBehaviour mb) Host.Scripts.Add(mb);
+			c.Refresh();
 		}
 
 		public Component GetComponent(Type type)

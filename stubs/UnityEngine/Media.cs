@@ -29,7 +29,7 @@ namespace UnityEngine
 		[System.NonSerialized] bool m_on;   // enabled on an active scene object, as last seen
 
 		// As in Unity: becoming enabled and active starts a playOnAwake source with a clip; disabling stops it.
-		internal void Refresh()
+		internal override void Refresh()
 		{
 			if (Engine.Suspend > 0) return;
 			bool on = m_enabled && !m_destroyed && m_gameObject.activeInHierarchy && !m_gameObject.IsAsset;

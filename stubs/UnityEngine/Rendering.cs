@@ -113,7 +113,7 @@ namespace UnityEngine
 		[System.NonSerialized] bool m_on;   // on an active scene object, as last seen
 
 		// As in Unity: a playOnAwake system starts when its object becomes active; deactivation stops it.
-		internal void Refresh()
+		internal override void Refresh()
 		{
 			if (Engine.Suspend > 0) return;
 			bool on = !m_destroyed && m_gameObject.activeInHierarchy && !m_gameObject.IsAsset;
