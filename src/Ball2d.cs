@@ -2,8 +2,8 @@ using DG.Tweening;
 using UnityEngine;
 
 /// <summary>
-/// The ball (an object tagged BALL). It changes its sprites' sorting on ramps, switches its trails, and
-/// shows the flipper-hit effects.
+/// The ball (an object tagged BALL). It changes its sprites' sorting on ramps, switches its trails, tells the
+/// flippers it touches, and shows the flipper-hit effects.
 /// </summary>
 public class Ball2d : TrickBehaviour2D
 {
@@ -79,6 +79,21 @@ public class Ball2d : TrickBehaviour2D
 		{
 			sprites[i].sortingOrder += delta;
 		}
+	}
+
+	// A contact with a flipper's collider reaches the flipper, which kicks the ball while it rises.
+	void OnCollisionEnter2D(Collision2D collision)
+	{
+		Flipper2d flipper = collision.gameObject.GetComponentInParent<Flipper2d>();
+		if (flipper != null)
+			flipper.SetCollision(true, gameObject);
+	}
+
+	void OnCollisionExit2D(Collision2D collision)
+	{
+		Flipper2d flipper = collision.gameObject.GetComponentInParent<Flipper2d>();
+		if (flipper != null)
+			flipper.ExitCollision();
 	}
 
 	/// <summary>

@@ -38,6 +38,14 @@ public class BallGenerator2d : TrickBehaviour2D
 	}
 
 	/// <summary>
+	/// True while a ball is in play.
+	/// </summary>
+	public bool IsBallInPlay
+	{
+		get { return BallsInPlay().Count > 0; }
+	}
+
+	/// <summary>
 	/// Puts a new ball in play at this object's position.
 	/// </summary>
 	internal GameObject SpawnBall()

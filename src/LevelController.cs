@@ -131,6 +131,7 @@ public class LevelController : TrickBehaviour2D {
 			CameraZoom.Instance.CameraPanDuration = BoardSettings.Instance.CameraPanDuration;
 			CameraZoom.Instance.CameraPanReturnDelay = BoardSettings.Instance.CameraPanReturnDelay;
 			CameraZoom.Instance.CameraPanAmount = BoardSettings.Instance.CameraPanAmount;
+			CameraZoom.Instance.Initialize();
 		}
 		else
 		{

@@ -5,7 +5,7 @@ using UnityEngine.SceneManagement;
 
 /// <summary>
 /// The in-game menu and its labels: score, remaining enemies and goal, and the pop-ups opened during a
-/// level (badge unlocked, out of credits, purchase status). Every pop-up is opened and closed through
+/// level (badge unlocked, out of credits, purchase status, level lost). Every pop-up is opened and closed through
 /// its LevelPanelManager, as the other menus do. Labels are optional.
 /// </summary>
 public class MenuLogic2d : TrickBehaviour2D
@@ -24,6 +24,8 @@ public class MenuLogic2d : TrickBehaviour2D
 	public GameObject PurchaseStatusPopUp;
 	[Tooltip("The level-won panel, whose coin reward DuplicateCoinReward doubles")]
 	public LevelPanelManager LevelWonPanel;
+	[Tooltip("The level-lost panel: the score tally, the level-up bar and the extra-ball video")]
+	public LevelPanelManager LevelLostPanel;
 
 	public override void Awake()
 	{
@@ -85,6 +87,16 @@ public class MenuLogic2d : TrickBehaviour2D
 			return;
 
 		LevelWonPanel.DuplicateCoinReward((coins * 2).ToString());
+	}
+
+	/// <summary>
+	/// Opens the level-lost panel, which tallies the round's score.
+	/// </summary>
+	public void OpenLevelLostPopUp(int score)
+	{
+		LevelLostPanel.gameObject.SetActive(true);
+		LevelLostPanel.OpenPanel();
+		LevelLostPanel.UpdateLevel(string.Empty, 0, score, 0);
 	}
 
 	public void CloseOutOfCreditsPopUp()

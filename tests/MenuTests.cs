@@ -430,14 +430,7 @@ public class MenuTests : IDisposable
 	static VideoReward Video(PR type, GameObject parent = null)
 	{
 		if (AdManager.Instance == null) Active<AdManager>("Ads");
-		var go = SceneKit.Make("Video" + type, parent);
-		go.AddComponent<Button>();
-		SceneKit.Label("Label", go);
-		SceneKit.Make("Icon", go).SetActive(true);
-		var video = SceneKit.Add<VideoReward>(go, v => { v.RewardType = type; v.Foreground = SceneKit.Make("Foreground", go); });
-		go.GetComponent<Button>().onClick.AddListener(video.DoReward);
-		go.SetActive(true);
-		return video;
+		return SceneKit.VideoButton(type, parent);
 	}
 
 	static string Label(VideoReward v) => v.transform.Find("Label").GetComponent<TextMeshProUGUI>().text;

@@ -40,37 +40,20 @@ public class ProgressTests : IDisposable
 	private static void Managers()
 	{
 		SceneKit.Managers();
-		ProgressionController.Instance.BadgeLevelSprite = SceneKit.Sprites("rank", 6);
-		ProgressionController.Instance.BlockRankBgSprite = SceneKit.Sprites("bg", 6);
 		Host.Step();
 	}
 
 	private static void Set(object target, string field, object value) =>
 		target.GetType().BaseType.GetField(field, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(target, value);
 
-	// A board scene's level objects: controller, intro, board elements and settings, camera zoom, HUD, music.
+	// A board scene's level objects; the pan goes 7 units up.
 	private static LevelController Level(int level, bool intro)
 	{
 		PlayerPrefs.SetInt("LevelNumber", level);
 		Managers();
-		var music = MusicManager.Instance;
-		music.LevelMusic = SceneKit.Make("LevelMusic");
-		music.GameplayMusicAudio = SceneKit.Make("Gameplay", music.LevelMusic);
-		music.MissionFailedAudio = SceneKit.Make("Failed", music.LevelMusic);
-		var root = SceneKit.Make("Level");
-		SceneKit.Add<BoardSettings>(SceneKit.Make("Board", root), b => b.CameraPanAmount = 7f);
-		SceneKit.Add<CameraZoom>(SceneKit.Make("Zoom", root));
-		SceneKit.Add<GameHudController>(SceneKit.Make("Hud", root), h => h.LevelLabel = Tmp(root));
-		var controller = SceneKit.Add<LevelController>(SceneKit.Make("LevelController", root), c =>
-		{
-			c.ShowIntroUI = intro;
-			c.KillAmmount = 12;
-			c.LevelUI = SceneKit.Make("Intro", root);
-			c.LevelElements = SceneKit.Make("Elements", root);
-		});
-		foreach (Transform child in root.transform)
-			if (child.name != "Intro" && child.name != "Elements") child.gameObject.SetActive(true);
-		root.SetActive(true);
+		var controller = SceneKit.Level(intro);
+		controller.KillAmmount = 12;
+		BoardSettings.Instance.CameraPanAmount = 7f;
 		Host.Step();
 		return controller;
 	}
@@ -389,36 +372,8 @@ public class ProgressTests : IDisposable
 	private static LevelPanelManager Panel(PopUpType type)
 	{
 		Managers();
-		SceneKit.Add<AdManager>(SceneKit.Make("Ads")).gameObject.SetActive(true);
-		var go = SceneKit.Make("Panel");
-		var blockObject = SceneKit.Make("LevelUp", go);
-		var block = SceneKit.Add<LevelUpBlock>(blockObject, b =>
-		{
-			foreach (var f in typeof(LevelUpBlock).GetFields())
-			{
-				if (f.FieldType == typeof(TextMeshProUGUI)) f.SetValue(b, Tmp(blockObject));
-				else if (f.FieldType == typeof(Image)) f.SetValue(b, Ui<Image>(blockObject));
-			}
-			b.ProgressBarRoot = blockObject.transform;
-			b.BadgeAnimator = SceneKit.Animator(SceneKit.Make("Badge", blockObject), "BadgeAppear");
-		});
-		var panel = SceneKit.Add<LevelPanelManager>(go, p =>
-		{
-			p.PopUpType = type;
-			p.LevelUpBlock = block;
-			p.TextMeshLevelScore = Tmp(go);
-			p.TextMeshLevelCoins = Tmp(go);
-			p.HighScore = SceneKit.Make("HighScore", go);
-			p.GameOverNoVideoOptions = SceneKit.Make("NoVideo", go);
-			p.GameOverVideoOptions = SceneKit.Make("Video", go);
-			p.VideoOptionsTitle = Tmp(go);
-			p.Star1 = Ui<Image>(go, "Star1");
-			p.Star2 = Ui<Image>(go, "Star2");
-			p.Star3 = Ui<Image>(go, "Star3");
-		});
-		SceneKit.ActivateTree(go);
-		panel.GameOverVideoOptions.SetActive(false);
-		panel.GameOverNoVideoOptions.SetActive(false);
+		var panel = SceneKit.EndPanel(type);
+		panel.gameObject.SetActive(true);
 		return panel;
 	}
 

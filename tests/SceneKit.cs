@@ -129,7 +129,10 @@ public static class SceneKit
 			Add<LevelPanelManager>(m.BadgeUnlockedPopUp, p => p.animator = Animator(m.BadgeUnlockedPopUp, "PanelOpen", "PanelClose"));
 			m.BadgeNameLabel = Label("BadgeName", m.BadgeUnlockedPopUp);
 			m.BadgeLevelLabel = Label("BadgeLevel", m.BadgeUnlockedPopUp);
+			m.LevelLostPanel = EndPanel(GlobalDeclarations.PopUpType.LevelLost, menu);
+			VideoButton(GlobalDeclarations.PurchaseResult.ExtraBallAwarded, m.LevelLostPanel.GameOverVideoOptions);
 		});
+		Add<AdManager>(Make("Ads", root));
 
 		var overlay = Make("MissionOverlay", root);
 		Add<MissionOverlay>(overlay, o =>
@@ -171,12 +174,104 @@ public static class SceneKit
 		Add<EnableForMultiball>(Make("MultiballObjects", root));
 		Add<StarController>(Make("Stars", root));
 		Add<SeatController>(Make("Theatre", root));
-		Add<ProgressionController>(Make("Progression", root));
+		Add<ProgressionController>(Make("Progression", root), p => { p.BadgeLevelSprite = Sprites("rank", 6); p.BlockRankBgSprite = Sprites("bg", 6); });
 		Add<AnimationsManager>(Make("Animations", root));
 
 		foreach (Transform child in root.transform) child.gameObject.SetActive(true);
 		root.SetActive(true);
 		return root;
+	}
+
+	static T Ui<T>(string name, GameObject parent) where T : Component
+	{
+		var go = Make(name, parent);
+		go.SetActive(true);
+		return go.AddComponent<T>();
+	}
+
+	/// <summary>An end-of-round panel, inactive, its parts active below it: the score with its level-up block
+	/// (every label and image set), the high score, the video and no-video options, the stars, open and close clips.</summary>
+	public static LevelPanelManager EndPanel(GlobalDeclarations.PopUpType type, GameObject parent = null)
+	{
+		var go = Make(type.ToString(), parent);
+		var blockObject = Make("LevelUp", go);
+		var block = Add<LevelUpBlock>(blockObject, b =>
+		{
+			foreach (var f in typeof(LevelUpBlock).GetFields())
+			{
+				if (f.FieldType == typeof(TextMeshProUGUI)) f.SetValue(b, Label(f.Name, blockObject));
+				else if (f.FieldType == typeof(Image)) f.SetValue(b, Ui<Image>(f.Name, blockObject));
+			}
+			b.ProgressBarRoot = blockObject.transform;
+			b.BadgeAnimator = Animator(Make("Badge", blockObject), "BadgeAppear");
+		});
+		var panel = Add<LevelPanelManager>(go, p =>
+		{
+			p.animator = Animator(go, "PanelOpen", "PanelClose");
+			p.PopUpType = type;
+			p.LevelUpBlock = block;
+			p.TextMeshLevelScore = Label("Score", go);
+			p.TextMeshLevelCoins = Label("Coins", go);
+			p.HighScore = Make("HighScore", go);
+			p.GameOverNoVideoOptions = Make("NoVideo", go);
+			p.GameOverVideoOptions = Make("Video", go);
+			p.VideoOptionsTitle = Label("VideoTitle", go);
+			p.Star1 = Ui<Image>("Star1", go);
+			p.Star2 = Ui<Image>("Star2", go);
+			p.Star3 = Ui<Image>("Star3", go);
+		});
+		ActivateTree(go);
+		go.SetActive(false);
+		panel.GameOverVideoOptions.SetActive(false);
+		panel.GameOverNoVideoOptions.SetActive(false);
+		return panel;
+	}
+
+	/// <summary>A video reward button (label, icon, foreground) whose click plays the video.</summary>
+	public static VideoReward VideoButton(GlobalDeclarations.PurchaseResult type, GameObject parent = null)
+	{
+		var go = Make("Video" + type, parent);
+		go.AddComponent<Button>();
+		Label("Label", go);
+		Make("Icon", go).SetActive(true);
+		var video = Add<VideoReward>(go, v => { v.RewardType = type; v.Foreground = Make("Foreground", go); });
+		go.GetComponent<Button>().onClick.AddListener(video.DoReward);
+		go.SetActive(true);
+		return video;
+	}
+
+	/// <summary>A level's objects: the level music, board settings, camera zoom, the intro and board elements
+	/// (inactive) and the LevelController, which starts the level on the next Host.Step.</summary>
+	public static LevelController Level(bool intro)
+	{
+		var music = MusicManager.Instance;
+		music.LevelMusic = Make("LevelMusic");
+		music.GameplayMusicAudio = Make("Gameplay", music.LevelMusic);
+		music.MissionFailedAudio = Make("Failed", music.LevelMusic);
+		var root = Make("Level");
+		Add<BoardSettings>(Make("Board", root));
+		Add<CameraZoom>(Make("Zoom", root));
+		var controller = Add<LevelController>(Make("LevelController", root), c =>
+		{
+			c.ShowIntroUI = intro;
+			c.LevelUI = Make("Intro", root);
+			c.LevelElements = Make("Elements", root);
+		});
+		foreach (Transform child in root.transform)
+			if (child.name != "Intro" && child.name != "Elements") child.gameObject.SetActive(true);
+		root.SetActive(true);
+		return controller;
+	}
+
+	/// <summary>The drain: a trigger at the bottom of the board.</summary>
+	public static Drain Drain(Vector3 position)
+	{
+		var go = Make("Drain");
+		go.transform.position = position;
+		Add<BoxCollider2D>(go, c => c.isTrigger = true);
+		var drain = Add<Drain>(go);
+		go.SetActive(true);
+		return drain;
 	}
 
 	/// <summary>The score pop-up prefab: five digit sprites and an animated child.</summary>

@@ -85,14 +85,21 @@ namespace UnityEngine
 
 		// OnCollisionEnter2D to both sides; each sees the other one, the normal and velocity as seen from `a`
 		// (negated for `b`).
-		public static void Collide(GameObject a, GameObject b, Vector2 point, Vector2 normal, Vector2 relativeVelocity)
+		public static void Collide(GameObject a, GameObject b, Vector2 point, Vector2 normal, Vector2 relativeVelocity) =>
+			SendCollision(a, b, point, normal, relativeVelocity, "OnCollisionEnter2D");
+
+		// OnCollisionExit2D to both sides: the contact that Collide began has ended.
+		public static void CollideExit(GameObject a, GameObject b) =>
+			SendCollision(a, b, Vector2.zero, Vector2.zero, Vector2.zero, "OnCollisionExit2D");
+
+		static void SendCollision(GameObject a, GameObject b, Vector2 point, Vector2 normal, Vector2 relativeVelocity, string message)
 		{
 			Collider2D ca = a.GetComponent<Collider2D>(), cb = b.GetComponent<Collider2D>();
 			Rigidbody2D ra = a.GetComponent<Rigidbody2D>(), rb = b.GetComponent<Rigidbody2D>();
 			Collision2D forA = Contact(b, cb, rb, ca, ra, point, normal, relativeVelocity);
 			Collision2D forB = Contact(a, ca, ra, cb, rb, point, -normal, -relativeVelocity);
-			Engine.SendAll(a, "OnCollisionEnter2D", forA);
-			Engine.SendAll(b, "OnCollisionEnter2D", forB);
+			Engine.SendAll(a, message, forA);
+			Engine.SendAll(b, message, forB);
 		}
 
 		static Collision2D Contact(GameObject other, Collider2D collider, Rigidbody2D rigidbody, Collider2D own, Rigidbody2D ownBody,
