@@ -13,6 +13,8 @@ public class BoardTests : IDisposable
 		ShootingTargetGroup.IsFightingBoss = false;
 		PiecedEnemyController.IsDying = false;
 		SecondFloorExit.BallsInSecondFloor = null;
+		GameLogic2d.AreFlippersDisabled = false;
+		VideoReward.WatchedExtraBallVideo = false;
 		SceneKit.Managers();
 	}
 
@@ -28,6 +30,28 @@ public class BoardTests : IDisposable
 
 	static string Goal => MissionOverlay.Instance.GoalLabel.text;
 
+	static readonly Vector2 LeftHalf = new Vector2(200, 500), RightHalf = new Vector2(900, 500);
+
+	// Frames in which these screen points are touched; the frame after the last, they are let go.
+	static void Touching(int frames, params Vector2[] points)
+	{
+		for (int i = 0; i < frames; i++)
+		{
+			Host.SetTouches(points.Select(p => new Touch { position = p, phase = TouchPhase.Stationary }).ToArray());
+			Host.Step();
+		}
+	}
+
+	// Frames in which the key is held.
+	static void Holding(KeyCode key, int frames)
+	{
+		for (int i = 0; i < frames; i++)
+		{
+			Host.PressKey(key);
+			Host.Step();
+		}
+	}
+
 	[Fact]
 	public void FlipperKicksByWhereTheBallSitsAndTweensBackDown()
 	{
@@ -35,22 +59,29 @@ public class BoardTests : IDisposable
 		var ball = SceneKit.Ball(new Vector3(1.5f, 0.2f, 0));
 		Host.Step();
 
-		flipper.SetCollision(true, ball);
-		flipper.FlipUp();
+		Host.Collide(flipper.Collider.gameObject, ball, ball.transform.position, Vector2.up, Vector2.zero);
+		Touching(1, LeftHalf);
 
 		// 3/4 along the flipper: angle 48.75, power (1.1, 1.15).
 		Vector2 velocity = ball.GetComponent<Rigidbody2D>().velocity;
 		Assert.Equal(48.75f / 90 * 20 * 1.1f, velocity.x, 3);
 		Assert.Equal((1 - 48.75f / 90) * 20 * 1.15f, velocity.y, 3);
 		Assert.True(flipper.IsUp());
-		Host.Run(0.2f);
+		Touching(12, LeftHalf);
 		Assert.Equal(30f, flipper.Collider.transform.localEulerAngles.z, 1);
 
-		flipper.FlipDown();
+		Host.Step();
 		Assert.False(flipper.IsUp());
 		Host.Run(0.2f);
 		Assert.Equal(0f, flipper.Collider.transform.localEulerAngles.z, 1);
 		Assert.Equal("flipperDown", flipper.FlipperSprite.sprite.name);
+
+		// Once the ball has left the flipper, the next flip kicks nothing.
+		Host.CollideExit(flipper.Collider.gameObject, ball);
+		velocity = ball.GetComponent<Rigidbody2D>().velocity;
+		Touching(1, LeftHalf);
+		Assert.True(flipper.IsUp());
+		Assert.Equal(velocity, ball.GetComponent<Rigidbody2D>().velocity);
 	}
 
 	[Fact]
@@ -61,15 +92,111 @@ public class BoardTests : IDisposable
 		var ball = SceneKit.Ball(new Vector3(-1, 0, 0));
 		Host.Step();
 
-		flipper.FlipUp();
+		Holding(KeyCode.RightArrow, 1);
 		Assert.False(flipper.IsUp());
 		Host.Trigger(vicinity, ball);
-		flipper.FlipUp();
+		Holding(KeyCode.RightArrow, 1);
 		Assert.True(flipper.IsUp());
-		flipper.FlipDown();
+		Host.Step();
 		Host.TriggerExit(vicinity, ball);
-		flipper.FlipUp();
+		Holding(KeyCode.RightArrow, 1);
 		Assert.False(flipper.IsUp());
+	}
+
+	[Fact]
+	public void TouchesAndArrowKeysHoldEachSideUpUntilLetGoAndNothingMovesWhileTheFlippersAreDisabled()
+	{
+		Flipper2d left = SceneKit.Flipper(new Vector3(-2, 0, 0), false), right = SceneKit.Flipper(new Vector3(2, 0, 0), true);
+		BreakoutBumper paddle = SceneKit.Paddle(new Vector3(0, 3, 0));
+		Host.Step();
+
+		Touching(3, LeftHalf);
+		Assert.Equal((true, false), (left.IsUp(), right.IsUp()));
+		Host.Step();
+		Assert.Equal((false, false), (left.IsUp(), right.IsUp()));
+		Touching(2, RightHalf, new Vector2(100, 100));
+		Assert.Equal((true, true), (left.IsUp(), right.IsUp()));
+		Touching(1, RightHalf);
+		Assert.Equal((false, true), (left.IsUp(), right.IsUp()));
+		Host.SetTouches(new Touch { position = RightHalf, phase = TouchPhase.Ended });
+		Host.Step();
+		Assert.False(right.IsUp());
+
+		Holding(KeyCode.LeftArrow, 2);
+		Assert.Equal((true, false), (left.IsUp(), right.IsUp()));
+		Host.Step();
+		Holding(KeyCode.RightArrow, 1);
+		Assert.Equal((false, true), (left.IsUp(), right.IsUp()));
+		Host.Step();
+
+		// Held off: the intro, tutorial or camera pan.
+		float x = paddle.MovingPiece.transform.position.x;
+		GameLogic2d.AreFlippersDisabled = true;
+		Touching(3, LeftHalf, RightHalf);
+		Holding(KeyCode.LeftArrow, 1);
+		Assert.Equal((false, false, x), (left.IsUp(), right.IsUp(), paddle.MovingPiece.transform.position.x));
+	}
+
+	static Ball2d[] Balls => UnityEngine.Object.FindObjectsOfType<Ball2d>();
+
+	[Fact]
+	public void LastBallDrainingLosesTheRoundWithItsScoreAndTheVideoContinuesItOnce()
+	{
+		PlayerPrefs.SetInt("LevelNumber", 4);
+		GameObject drain = SceneKit.Drain(new Vector3(0, -8, 0)).gameObject;
+		var ball = SceneKit.Ball(Vector3.zero);
+		GoogleMobileAds.Api.RewardBasedVideoAd.LoadTestVideo(true);
+		var lost = MusicManager.Instance.BallLost = new AudioClip { name = "BallLost" };
+		Host.Step();
+		ScoreManager.Instance.SaveAndShowScore(1500, Vector3.zero, 0f, null);
+		Host.Run(0.5f);
+
+		Host.Trigger(drain, ball);
+		Host.Step();
+		Assert.True(ball == null);
+		Assert.Contains(MusicManager.Instance.GetComponents<AudioSource>(), a => a.isPlaying && a.clip == lost);
+		LevelPanelManager panel = MenuLogic2d.Instance.LevelLostPanel;
+		Assert.Equal(("PanelOpen", true), (panel.animator.CurrentState, panel.GameOverVideoOptions.activeSelf));
+		Assert.Equal(1500, ScoreManager.GetScoreForLevel(4));
+		Host.Run(4f);
+		Assert.Equal("1500", panel.TextMeshLevelScore.text);
+
+		// The extra-ball video: a ball comes back into play and the panel closes; the next loss offers no video.
+		var video = panel.GetComponentInChildren<VideoReward>();
+		Assert.True(video.GetComponent<UnityEngine.UI.Button>().interactable);
+		video.GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+		Host.Run(1f);
+		Assert.Single(Balls);
+		Assert.False(panel.gameObject.activeSelf);
+		Host.Trigger(drain, Balls[0].gameObject);
+		Host.Step();
+		Assert.Empty(Balls);
+		Assert.Equal((true, false, true), (panel.gameObject.activeSelf, panel.GameOverVideoOptions.activeSelf, panel.GameOverNoVideoOptions.activeSelf));
+	}
+
+	[Fact]
+	public void DrainedBallComesBackWhileBallsAreInfiniteOrBanked()
+	{
+		GameObject drain = SceneKit.Drain(new Vector3(0, -8, 0)).gameObject;
+		SceneKit.Ball(Vector3.zero);
+		SceneKit.Ball(Vector3.one);
+		Host.Step();
+		GameLogic2d.Instance.InfiniteBalls = true;
+		foreach (Ball2d ball in Balls) Host.Trigger(drain, ball.gameObject);
+		Host.Step();
+		Assert.Single(Balls);
+
+		// Two balls granted: one in play, one banked and used when that one drains; then the round is lost.
+		GameLogic2d.Instance.InfiniteBalls = false;
+		GameLogic2d.Instance.ContinueWithExtraBalls(2);
+		foreach (Ball2d ball in Balls) Host.Trigger(drain, ball.gameObject);
+		Host.Step();
+		Assert.Single(Balls);
+		Assert.False(MenuLogic2d.Instance.LevelLostPanel.gameObject.activeSelf);
+		Host.Trigger(drain, Balls[0].gameObject);
+		Host.Step();
+		Assert.Empty(Balls);
+		Assert.True(MenuLogic2d.Instance.LevelLostPanel.gameObject.activeSelf);
 	}
 
 	[Fact]
@@ -165,9 +292,9 @@ public class BoardTests : IDisposable
 		Assert.Equal(1, PinballCadetMissionManager.GetActivateMultiball());
 		Assert.Equal(3 * GlobalDeclarations.SwitchGroupScore + Reward(GlobalDeclarations.MultiballReward, GlobalDeclarations.BadgeType.ActivateMultiball), Score);
 
-		// Multiball ends when one ball is left: lights off, switches up again.
-		foreach (Ball2d extra in UnityEngine.Object.FindObjectsOfType<Ball2d>().Where(b => b.gameObject != ball)) UnityEngine.Object.Destroy(extra.gameObject);
-		Host.Step();
+		// Multiball ends when its extra balls have drained and one is left: lights off, switches up again.
+		GameObject drain = SceneKit.Drain(new Vector3(0, -8, 0)).gameObject;
+		foreach (Ball2d extra in UnityEngine.Object.FindObjectsOfType<Ball2d>().Where(b => b.gameObject != ball)) Host.Trigger(drain, extra.gameObject);
 		Host.Step();
 		Assert.All(gate.Lights, l => Assert.False(l.enabled));
 		Assert.All(switches, s => Assert.Equal(("switchUp", false), (s.spriteRenderer.sprite.name, s.GetIsPressed())));
@@ -357,14 +484,14 @@ public class BoardTests : IDisposable
 		BreakoutBumper paddle = SceneKit.Paddle(Vector3.zero);
 		Host.Step();
 
-		paddle.MoveLeft();
+		Touching(1, LeftHalf);
 		Assert.Equal(-0.1f, paddle.MovingPiece.transform.position.x, 3);
 		Assert.Equal(Color.white, paddle.LeftArrow.color);
-		for (int i = 0; i < 30; i++) paddle.MoveLeft();
+		Touching(30, LeftHalf);
 		Assert.Equal(-2f, paddle.MovingPiece.transform.position.x, 3);
-		paddle.ReleaseLeft();
+		Host.Step();
 		Assert.Equal(Color.clear, paddle.LeftArrow.color);
-		for (int i = 0; i < 50; i++) paddle.MoveRight();
+		Holding(KeyCode.RightArrow, 50);
 		Assert.Equal((2f, Color.white), (paddle.MovingPiece.transform.position.x, paddle.RightArrow.color));
 		Assert.Contains(paddle, BoardStateManager.Instance.BreakoutBumpers);
 	}

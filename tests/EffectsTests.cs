@@ -243,7 +243,8 @@ public class EffectsTests : IDisposable
 		vicinity.SetActive(false);
 		multiball.EnableObjects();
 		Assert.True(extra.activeSelf && vicinity.activeSelf && flipper.IsVicinityEnabled);
-		flipper.FlipUp();
+		Host.SetTouches(new Touch { position = new Vector2(100, 100) });
+		Host.Step();
 		Assert.False(flipper.IsUp());
 		multiball.DisableObjects();
 		Assert.False(extra.activeSelf);

@@ -281,11 +281,21 @@ public class ProgressTests : IDisposable
 		Assert.True(GameLogic2d.AreFlippersDisabled);
 		Assert.False(PauseMenuEnabled.IsPauseMenuEnabled);
 
-		// The scene's transition starts the pan; at its end the flippers and the pause menu are given back.
-		CameraZoom.Instance.Initialize();
-		Host.Run(4f);
+		// The pan runs from the dismissal: a touch raises no flipper until its end gives the flippers and the pause
+		// menu back.
+		Flipper2d flipper = SceneKit.Flipper(Vector3.zero, false);
+		Host.Run(2.5f);
+		Assert.NotEqual(Vector3.zero, CameraZoom.Instance.transform.position);
+		Host.SetTouches(new Touch { position = new Vector2(100, 100) });
+		Host.Step();
+		Assert.False(flipper.IsUp());
+		Host.Run(1f);
+		Assert.Equal(Vector3.zero, CameraZoom.Instance.transform.position);
 		Assert.False(GameLogic2d.AreFlippersDisabled);
 		Assert.True(PauseMenuEnabled.IsPauseMenuEnabled);
+		Host.SetTouches(new Touch { position = new Vector2(100, 100) });
+		Host.Step();
+		Assert.True(flipper.IsUp());
 	}
 
 	[Fact]
