@@ -24,14 +24,21 @@ public static class Program
 		SceneKit.BoxSpawnPoint(new Vector3(-4, 6, 0), new Vector3(4, 6, 0), 4f, 3f);
 		GameObject ramp = SceneKit.Ramp(new Vector3(3, 3, 0));
 		BreakoutBumper paddle = SceneKit.Paddle(new Vector3(0, -4, 0));
+		GameObject drain = SceneKit.Drain(new Vector3(0, -9, 0)).gameObject;
+		SceneKit.Level(false);
 		GameObject ball = SceneKit.Ball(new Vector3(-1, -5.8f, 0));
 		Frames(0.5f);
 
-		// Flipper buttons: the ball lies on the left flipper.
-		left.SetCollision(true, ball);
-		left.FlipUp();
-		Print("left flipper kicks the ball: velocity " + ball.GetComponent<Rigidbody2D>().velocity);
-		left.FlipDown();
+		// The ball lies on the left flipper and the player touches the left half of the screen: nothing moves while
+		// the level's camera pan runs; after it, the flipper kicks.
+		Host.Collide(left.Collider.gameObject, ball, ball.transform.position, Vector2.up, Vector2.zero);
+		TouchLeft();
+		Print("left touched during the camera pan: flipper up " + left.IsUp() + ", ball velocity " + ball.GetComponent<Rigidbody2D>().velocity);
+		Frames(3f);
+		TouchLeft();
+		Print("left touched after the pan: flipper up " + left.IsUp() + ", ball velocity " + ball.GetComponent<Rigidbody2D>().velocity);
+		Host.Step();
+		Host.CollideExit(left.Collider.gameObject, ball);
 		Hit(bumper, ball);
 		Hit(sling, ball);
 		foreach (Dropper balloon in balloons) Hit(balloon, ball);
@@ -39,7 +46,7 @@ public static class Program
 		foreach (Switch s in switches.GetComponentsInChildren<Switch>()) Hit(s, ball);
 		Frames(0.6f);
 		Host.Trigger(gate.gameObject, ball);
-		foreach (Ball2d extra in UnityEngine.Object.FindObjectsOfType<Ball2d>().Where(b => b.gameObject != ball)) UnityEngine.Object.Destroy(extra.gameObject);
+		foreach (Ball2d extra in UnityEngine.Object.FindObjectsOfType<Ball2d>().Where(b => b.gameObject != ball)) Host.Trigger(drain, extra.gameObject);
 		Frames(0.1f);
 		foreach (Star2d star in StarController.Instance.Stars.ToArray()) Host.Trigger(star.gameObject, ball);
 		Hit(seats[0], ball);
@@ -67,9 +74,26 @@ public static class Program
 		MovingBox box = UnityEngine.Object.FindObjectsOfType<MovingBox>().FirstOrDefault(b => b.gameObject.activeSelf);
 		if (box != null) Hit(box, ball);
 		Frames(0.3f);
-		for (int i = 0; i < 5; i++) paddle.MoveRight();
-		paddle.ReleaseRight();
-		Print("paddle at x " + paddle.MovingPiece.transform.position.x);
+		for (int i = 0; i < 5; i++)
+		{
+			Host.PressKey(KeyCode.RightArrow);
+			Host.Step();
+		}
+		Host.Step();
+		Print("right arrow held for 5 frames: paddle at x " + paddle.MovingPiece.transform.position.x);
+
+		// The last ball drains: the round is lost.
+		Host.Trigger(drain, ball);
+		Frames(6f);
+		LevelPanelManager lost = MenuLogic2d.Instance.LevelLostPanel;
+		Print("round lost: panel shown " + lost.gameObject.activeSelf + ", tally " + lost.TextMeshLevelScore.text + ", " + lost.LevelUpBlock.PlayerLevel.text
+			+ ", best score of level 1 " + ScoreManager.GetScoreForLevel(1) + ", high score " + PinballCadetMissionManager.GetHighScoreWithoutContinues());
+	}
+
+	static void TouchLeft()
+	{
+		Host.SetTouches(new Touch { position = new Vector2(100, 500), phase = TouchPhase.Began });
+		Host.Step();
 	}
 
 	static void Hit(Component piece, GameObject ball) =>
