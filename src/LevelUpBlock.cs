@@ -254,8 +254,8 @@ public class LevelUpBlock : TrickBehaviour2D {
 
         BarStep step = _barSteps[ stepIndex];
         // This exact comparison works because full steps set toFill to exactly 1f. The label shows
-        // the level just reached, stepLevel + 1.
-        if( step.toFill == 1f){
+        // the level just reached, stepLevel + 1; the full last step at max level gains none.
+        if( step.toFill == 1f && step.stepLevel < GlobalDeclarations.MaxLevel){
             //animate level up labels
             AnimateText(PlayerLevel, 1.3f);
             AnimateText(PlayerLevelEffect, 1.3f);

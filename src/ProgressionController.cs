@@ -108,8 +108,8 @@ public class ProgressionController : TrickBehaviour2D
         try
         {
             int currentLevel = GetCurrentLevel();
-            // Level 0 indexes -1 and a level beyond the table indexes past its end. Both land in
-            // the catch and report -1 and -1 with progress 1.
+            // Level 0 indexes -1 and lands in the catch, and MaxLevel has no next threshold. Both
+            // report -1 and -1 with progress 1.
             int startXP = PerLevelXP[currentLevel - 1];
 
             int completedXP = PinballCadetMissionManager.GetTotalPoints() - startXP;
@@ -250,7 +250,7 @@ public class ProgressionController : TrickBehaviour2D
             int currTotalScore = PinballCadetMissionManager.GetTotalPoints();
             // Returns the first level whose threshold exceeds the total. PerLevelXP[0] is 0, so a
             // non-negative total gives at least 1. A total at or past the last threshold, or any
-            // exception, yields MaxLevel + 1.
+            // exception, yields MaxLevel.
             for (int i = 0; i < GlobalDeclarations.MaxLevel; i++)
             {
                 if (currTotalScore < PerLevelXP[i])
@@ -263,7 +263,7 @@ public class ProgressionController : TrickBehaviour2D
         {
         }
 
-        return GlobalDeclarations.MaxLevel + 1;
+        return GlobalDeclarations.MaxLevel;
     }
 
     private static void InitializeXPArray()

@@ -77,7 +77,7 @@ public class BuildTests : IDisposable
 		PinballCadetMissionManager.IncreaseTotalPoints(3800);
 		Assert.Equal(3, ProgressionController.GetCurrentLevel(true));
 		PinballCadetMissionManager.IncreaseTotalPoints(int.MaxValue / 2);
-		Assert.Equal(GlobalDeclarations.MaxLevel + 1, ProgressionController.GetCurrentLevel(true));
+		Assert.Equal(GlobalDeclarations.MaxLevel, ProgressionController.GetCurrentLevel(true));
 
 		for (int i = 0; i < 6; i++) PinballCadetMissionManager.IncreaseCollectStars();
 		Assert.Equal(2, ProgressionController.GetBadgeLevel(GlobalDeclarations.BadgeType.CollectStars));

@@ -201,7 +201,8 @@ public class ProgressTests : IDisposable
 	[Theory]
 	[InlineData(0, "RANK: RECRUIT", "LEVEL: 1", "+0% points", "0/1000", 0f, "rank0")]
 	[InlineData(111500, "RANK: CADET", "LEVEL: 10", "+10% points", "500/31600", 500f / 31600f, "rank1")]
-	[InlineData(7000000, "RANK: CAPTAIN", null, null, "MAX LEVEL", 1f, "rank5")]
+	[InlineData(6895500, "RANK: CAPTAIN", "LEVEL: 50", "+50% points", "MAX LEVEL", 1f, "rank5")]
+	[InlineData(7000000, "RANK: CAPTAIN", "LEVEL: 50", "+50% points", "MAX LEVEL", 1f, "rank5")]
 	public void StatsPageShowsRankLevelEffectAndProgress(int points, string rank, string level, string effect, string progress, float fill, string badge)
 	{
 		Managers();
@@ -472,6 +473,21 @@ public class ProgressTests : IDisposable
 		Assert.Equal(1f, panel.LevelUpBlock.PlayerLevelProgressBar.fillAmount);
 		Assert.Equal("RANK: CAPTAIN", panel.LevelUpBlock.PlayerRank.text);
 		Assert.True(panel.HighScore.activeSelf);
+	}
+
+	[Fact]
+	public void LostPanelTallyThatReachesTheTopStopsAtMaxLevel()
+	{
+		IncreaseTotalPoints(6852500);
+		var panel = Panel(PopUpType.LevelLost);
+		var block = panel.LevelUpBlock;
+		panel.UpdateLevel("", 0, 100000, 0);
+		Assert.Equal("LEVEL: 49", block.PlayerLevel.text);
+
+		Host.Run(8f);
+		Assert.Equal("LEVEL: 50", block.PlayerLevel.text);
+		Assert.Equal("+50% points", block.PlayerLevelEffect.text);
+		Assert.Equal(1f, block.PlayerLevelProgressBar.fillAmount);
 	}
 
 	[Theory]
