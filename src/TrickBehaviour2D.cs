@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using MovementEffects;
 using UnityEngine;
 using GooglePlayGames.BasicApi.SavedGame;
 
@@ -19,6 +20,7 @@ public class TrickBehaviour2D : MonoBehaviour {
 
 	/// <summary>
 	/// Ready before any subclass code runs, so it can be used from Start or OnEnable without Awake.
+	/// The handles are stopped and cleared when the component is disabled.
 	/// </summary>
 	protected List<IEnumerator<float>> _coroutineHandles = new List<IEnumerator<float>>();
 
@@ -26,6 +28,12 @@ public class TrickBehaviour2D : MonoBehaviour {
 		spriteRenderer = GetComponent<SpriteRenderer>();
 		rigidbody2D = GetComponent<Rigidbody2D>();
 		collider2D = GetComponent<Collider2D>();
+	}
+
+	void OnDisable() {
+		foreach (IEnumerator<float> handle in _coroutineHandles)
+			Timing.KillCoroutines(handle);
+		_coroutineHandles.Clear();
 	}
 
 }

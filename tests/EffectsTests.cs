@@ -72,6 +72,25 @@ public class EffectsTests : IDisposable
 	}
 
 	[Fact]
+	public void LightSwitchedOffAndOnDuringItsIntroPlaysOnlyTheNewIntro()
+	{
+		var light = Obj<BoardLight>("Light", l => { l.AnimationStartDelay = 1f; l.DelaySpriteEnabled = true; SceneKit.Animator(l.gameObject, "Pulse"); }, default, typeof(SpriteRenderer));
+		On(light);
+		SpriteRenderer sprite = light.GetComponent<SpriteRenderer>();
+		Animator pulse = light.GetComponent<Animator>();
+		Until(0.7f);
+		light.gameObject.SetActive(false);
+		light.gameObject.SetActive(true);
+
+		Until(1.1f);
+		Assert.Equal((false, false), (sprite.enabled, pulse.enabled));
+		Until(1.3f);
+		Assert.Equal((true, false), (sprite.enabled, pulse.enabled));
+		Until(1.8f);
+		Assert.Equal((true, true), (sprite.enabled, pulse.enabled));
+	}
+
+	[Fact]
 	public void TweensChangeLooksAndEndInvincibility()
 	{
 		var fader = Obj<AlphaLerp>("Fader", a => { a.LerpDuration = 0.5f; a.MinColor = new Color(1, 1, 1, 0.2f); a.MaxColor = Color.white; }, default, typeof(SpriteRenderer));
