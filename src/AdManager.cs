@@ -92,12 +92,14 @@ public class AdManager : TrickBehaviour2D
 
 	private void HandleLeftApplication(object sender, EventArgs args)
 	{
+		_onSkippedOrClosed = null;
 		if (_onLeftApplication != null)
 			_onLeftApplication(this, args);
 	}
 
 	/// <summary>
-	/// A video closed after its reward has already been reported; one closed before is a skip.
+	/// A video closed after its reward or its leaving the app has already been reported; one closed
+	/// before is a skip.
 	/// </summary>
 	private void HandleClosed(object sender, EventArgs args)
 	{
