@@ -4,7 +4,7 @@ using UnityEngine;
 
 /// <summary>
 /// Scripted animations of the board: camera shakes, the ball's entrance and the saver ball's arrival.
-/// It also hands the scene's saver-ball objects to PowerPanelController, whose static fields nothing
+/// It also hands the scene's saver-ball root to PowerPanelController.SaverBallRoot, which nothing
 /// else fills.
 /// </summary>
 public class AnimationsManager : TrickBehaviour2D
@@ -18,8 +18,6 @@ public class AnimationsManager : TrickBehaviour2D
 
 	[Tooltip("Root of the saver ball (with its SaverBall component); starts hidden")]
 	public GameObject SaverBallRoot;
-	[Tooltip("The saver ball itself, under SaverBallRoot")]
-	public GameObject SaverBall;
 
 	public override void Awake()
 	{
@@ -28,9 +26,6 @@ public class AnimationsManager : TrickBehaviour2D
 
 		if (SaverBallRoot != null)
 			PowerPanelController.SaverBallRoot = SaverBallRoot;
-
-		if (SaverBall != null)
-			PowerPanelController.SaverBall = SaverBall;
 	}
 
 	/// <summary>

@@ -1,12 +1,12 @@
 // Stand-in for the DOTween plug-in (DG.Tweening): tweens advanced by the host frame loop through DOTween.HostUpdate
 // (scaled time, or unscaled with SetUpdate(true)). Shortcut return types are simplified to Tweener (real: TweenerCore<…>).
-// How far it goes: start values are read on a tween's first update after its delay; a tween made during a frame first
+// How far it goes: start values are read on a tween's first update; a tween made during a frame first
 // moves on the next HostUpdate. Eases are the standard Penner curves (no overshoot/amplitude/period options); the
 // default ease is OutQuad as in DOTween, Sequences default to Linear. Loops: Restart and Yoyo only. DOPath moves along
 // straight segments from the current position through the points at constant speed (CatmullRom is not curved);
-// SetLookAt turns the transform's forward toward the motion (FromToRotation). DOPunchScale is a decaying sine,
-// DOShakePosition a decaying random offset. Safe mode as in DOTween: a tween whose target Object was destroyed is
-// killed silently, and an exception in a tween's update or callback is logged (Debug.LogWarning) and kills it.
+// SetLookAt turns the transform's forward toward the motion (FromToRotation). DOPunchScale is a decaying sine. Safe
+// mode as in DOTween: a tween whose target Object was destroyed is killed silently, and an exception in a tween's
+// update or callback is logged (Debug.LogWarning) and kills it.
 using System;
 using System.Collections.Generic;
 using DG.Tweening.Core;
@@ -39,12 +39,11 @@ namespace DG.Tweening
 		public object target;
 		public object id;
 		internal float duration;
-		internal float delay, delayLeft;
 		internal Ease ease = Ease.OutQuad;
-		internal bool unscaled, relative;
+		internal bool unscaled;
 		internal int loops = 1;
 		internal LoopType loopType;
-		internal TweenCallback onUpdate, onComplete, onStart, onKill;
+		internal TweenCallback onUpdate, onComplete;
 		internal bool active = true, playing = true, started, completed;
 		internal float position;
 		internal int curLoop;
@@ -62,20 +61,12 @@ namespace DG.Tweening
 		internal void Startup()
 		{
 			started = true;
-			delayLeft = 0f;
 			Begin();
-			onStart?.Invoke();
 		}
 
 		internal void Advance(float dt)
 		{
 			if (!playing) return;
-			if (delayLeft > 0f)
-			{
-				delayLeft -= dt;
-				if (delayLeft > 0f) return;
-				dt = -delayLeft;
-			}
 			if (!started) Startup();
 			SetPosition(position + dt);
 		}
@@ -108,7 +99,6 @@ namespace DG.Tweening
 			active = false;
 			DOTween.running.Remove(this);
 			if (this is Sequence s) s.KillChildren();
-			onKill?.Invoke();
 		}
 
 		internal void Complete()
@@ -127,19 +117,18 @@ namespace DG.Tweening
 		readonly DOGetter<T> getter;
 		readonly DOSetter<T> setter;
 		readonly Func<T, T, float, T> lerp;
-		readonly Func<T, T, T> add;
 		readonly T endValue;
 		T from, to;
 
-		internal ValueTweener(DOGetter<T> getter, DOSetter<T> setter, T endValue, float duration, Func<T, T, float, T> lerp, Func<T, T, T> add)
+		internal ValueTweener(DOGetter<T> getter, DOSetter<T> setter, T endValue, float duration, Func<T, T, float, T> lerp)
 		{
-			this.getter = getter; this.setter = setter; this.endValue = endValue; this.duration = duration; this.lerp = lerp; this.add = add;
+			this.getter = getter; this.setter = setter; this.endValue = endValue; this.duration = duration; this.lerp = lerp;
 		}
 
 		internal override void Begin()
 		{
 			from = getter();
-			to = relative && add != null ? add(from, endValue) : endValue;
+			to = endValue;
 		}
 
 		internal override void Render(float t) => setter(lerp(from, to, t));
@@ -192,32 +181,19 @@ namespace DG.Tweening
 
 	public sealed class Sequence : Tween
 	{
-		sealed class Item { public float at; public Tween tween; public TweenCallback callback; public bool fired; }
+		sealed class Item { public float at; public Tween tween; }
 		readonly List<Item> items = new List<Item>();
-		float lastAppendAt;
 
 		internal Sequence() { ease = Ease.Linear; }
 
-		internal void Add(float at, Tween t, TweenCallback cb)
+		internal void Add(Tween t)
 		{
-			if (t != null)
-			{
-				DOTween.running.Remove(t);
-				t.parent = this;
-				duration = Math.Max(duration, at + t.delay + t.FiniteTotal);
-			}
-			else duration = Math.Max(duration, at);
-			items.Add(new Item { at = at, tween = t, callback = cb });
+			float at = duration;
+			DOTween.running.Remove(t);
+			t.parent = this;
+			duration = at + t.FiniteTotal;
+			items.Add(new Item { at = at, tween = t });
 		}
-
-		internal void AddAppend(Tween t, TweenCallback cb, float interval)
-		{
-			lastAppendAt = duration;
-			if (t != null || cb != null) Add(duration, t, cb);
-			else duration += interval;
-		}
-
-		internal void AddJoin(Tween t) => Add(lastAppendAt, t, null);
 
 		internal override void Begin() { }
 
@@ -226,8 +202,7 @@ namespace DG.Tweening
 			for (int i = items.Count - 1; i >= 0; i--)
 			{
 				Item it = items[i];
-				it.fired = false;
-				if (it.tween != null && it.tween.started && !it.tween.TargetGone()) { it.tween.completed = false; it.tween.curLoop = 0; it.tween.SetPosition(0f); }
+				if (it.tween.started && !it.tween.TargetGone()) { it.tween.completed = false; it.tween.curLoop = 0; it.tween.SetPosition(0f); }
 			}
 		}
 
@@ -236,13 +211,8 @@ namespace DG.Tweening
 			float now = t * duration;
 			foreach (Item it in items)
 			{
-				if (it.tween == null)
-				{
-					if (now >= it.at && !it.fired) { it.fired = true; it.callback?.Invoke(); }
-					continue;
-				}
 				Tween tw = it.tween;
-				float local = now - it.at - tw.delay;
+				float local = now - it.at;
 				if ((local < 0f && !tw.started) || (tw.completed && local >= tw.Total) || tw.TargetGone()) continue;
 				if (!tw.started) tw.Startup();
 				tw.SetPosition(local);
@@ -251,7 +221,7 @@ namespace DG.Tweening
 
 		internal void KillChildren()
 		{
-			foreach (Item it in items) if (it.tween != null) it.tween.Kill();
+			foreach (Item it in items) it.tween.Kill();
 		}
 	}
 
@@ -277,8 +247,8 @@ namespace DG.Tweening
 
 		internal static void HostReset() => running.Clear();
 
-		internal static Tweener Make<T>(object target, DOGetter<T> getter, DOSetter<T> setter, T endValue, float duration, Func<T, T, float, T> lerp, Func<T, T, T> add)
-			=> Add(new ValueTweener<T>(getter, setter, endValue, duration, lerp, add), target);
+		internal static Tweener Make<T>(object target, DOGetter<T> getter, DOSetter<T> setter, T endValue, float duration, Func<T, T, float, T> lerp)
+			=> Add(new ValueTweener<T>(getter, setter, endValue, duration, lerp), target);
 
 		internal static T Add<T>(T t, object target) where T : Tween
 		{
@@ -291,20 +261,17 @@ namespace DG.Tweening
 		internal static Vector2 LerpV2(Vector2 a, Vector2 b, float t) => a + (b - a) * t;
 		internal static Vector3 LerpV3(Vector3 a, Vector3 b, float t) => a + (b - a) * t;
 		internal static Color LerpC(Color a, Color b, float t) => new Color(LerpF(a.r, b.r, t), LerpF(a.g, b.g, t), LerpF(a.b, b.b, t), LerpF(a.a, b.a, t));
-		internal static float AddF(float a, float b) => a + b;
-		internal static Vector3 AddV3(Vector3 a, Vector3 b) => a + b;
-		internal static Color AddC(Color a, Color b) => new Color(a.r + b.r, a.g + b.g, a.b + b.b, a.a + b.a);
 
 		public static Tweener To(DOGetter<int> getter, DOSetter<int> setter, int endValue, float duration)
-			=> Make(null, getter, setter, endValue, duration, (a, b, t) => (int)Math.Round(a + (b - a) * (double)t), (a, b) => a + b);
+			=> Make(null, getter, setter, endValue, duration, (a, b, t) => (int)Math.Round(a + (b - a) * (double)t));
 		public static Tweener To(DOGetter<float> getter, DOSetter<float> setter, float endValue, float duration)
-			=> Make(null, getter, setter, endValue, duration, LerpF, AddF);
+			=> Make(null, getter, setter, endValue, duration, LerpF);
 		public static Tweener To(DOGetter<Vector2> getter, DOSetter<Vector2> setter, Vector2 endValue, float duration)
-			=> Make(null, getter, setter, endValue, duration, LerpV2, (a, b) => a + b);
+			=> Make(null, getter, setter, endValue, duration, LerpV2);
 		public static Tweener To(DOGetter<Vector3> getter, DOSetter<Vector3> setter, Vector3 endValue, float duration)
-			=> Make(null, getter, setter, endValue, duration, LerpV3, AddV3);
+			=> Make(null, getter, setter, endValue, duration, LerpV3);
 		public static Tweener To(DOGetter<Color> getter, DOSetter<Color> setter, Color endValue, float duration)
-			=> Make(null, getter, setter, endValue, duration, LerpC, AddC);
+			=> Make(null, getter, setter, endValue, duration, LerpC);
 
 		public static Sequence Sequence() => Add(new Sequence(), null);
 
@@ -380,21 +347,12 @@ namespace DG.Tweening
 
 		public static Tweener DOScale(this Transform target, float endValue, float duration) => target.DOScale(Vector3.one * endValue, duration);
 		public static Tweener DOScale(this Transform target, Vector3 endValue, float duration)
-			=> DOTween.Make(target, () => target.localScale, v => target.localScale = v, endValue, duration, DOTween.LerpV3, DOTween.AddV3);
+			=> DOTween.Make(target, () => target.localScale, v => target.localScale = v, endValue, duration, DOTween.LerpV3);
 
 		public static Tweener DOMove(this Transform target, Vector3 endValue, float duration, bool snapping = false)
-			=> DOTween.Make(target, () => target.position, v => target.position = v, endValue, duration, DOTween.LerpV3, DOTween.AddV3);
+			=> DOTween.Make(target, () => target.position, v => target.position = v, endValue, duration, DOTween.LerpV3);
 		public static Tweener DOLocalMove(this Transform target, Vector3 endValue, float duration, bool snapping = false)
-			=> DOTween.Make(target, () => target.localPosition, v => target.localPosition = v, endValue, duration, DOTween.LerpV3, DOTween.AddV3);
-
-		public static Tweener DOMoveX(this Transform target, float endValue, float duration, bool snapping = false)
-			=> DOTween.Make(target, () => target.position.x, x => { Vector3 p = target.position; p.x = x; target.position = p; }, endValue, duration, DOTween.LerpF, DOTween.AddF);
-		public static Tweener DOMoveY(this Transform target, float endValue, float duration, bool snapping = false)
-			=> DOTween.Make(target, () => target.position.y, y => { Vector3 p = target.position; p.y = y; target.position = p; }, endValue, duration, DOTween.LerpF, DOTween.AddF);
-		public static Tweener DOLocalMoveX(this Transform target, float endValue, float duration, bool snapping = false)
-			=> DOTween.Make(target, () => target.localPosition.x, x => { Vector3 p = target.localPosition; p.x = x; target.localPosition = p; }, endValue, duration, DOTween.LerpF, DOTween.AddF);
-		public static Tweener DOLocalMoveY(this Transform target, float endValue, float duration, bool snapping = false)
-			=> DOTween.Make(target, () => target.localPosition.y, y => { Vector3 p = target.localPosition; p.y = y; target.localPosition = p; }, endValue, duration, DOTween.LerpF, DOTween.AddF);
+			=> DOTween.Make(target, () => target.localPosition, v => target.localPosition = v, endValue, duration, DOTween.LerpV3);
 
 		// Fast turns each Euler angle the short way round; FastBeyond360 interpolates the angles as given.
 		static Func<Vector3, Vector3, float, Vector3> RotLerp(RotateMode mode)
@@ -404,9 +362,9 @@ namespace DG.Tweening
 		}
 
 		public static Tweener DORotate(this Transform target, Vector3 endValue, float duration, RotateMode mode = RotateMode.Fast)
-			=> DOTween.Make(target, () => target.eulerAngles, v => target.eulerAngles = v, endValue, duration, RotLerp(mode), DOTween.AddV3);
+			=> DOTween.Make(target, () => target.eulerAngles, v => target.eulerAngles = v, endValue, duration, RotLerp(mode));
 		public static Tweener DOLocalRotate(this Transform target, Vector3 endValue, float duration, RotateMode mode = RotateMode.Fast)
-			=> DOTween.Make(target, () => target.localEulerAngles, v => target.localEulerAngles = v, endValue, duration, RotLerp(mode), DOTween.AddV3);
+			=> DOTween.Make(target, () => target.localEulerAngles, v => target.localEulerAngles = v, endValue, duration, RotLerp(mode));
 
 		public static Tweener DOPath(this Transform target, Vector3[] path, float duration, PathType pathType = PathType.Linear,
 			PathMode pathMode = PathMode.Full3D, int resolution = 10, Color? gizmoColor = null)
@@ -420,37 +378,29 @@ namespace DG.Tweening
 			{
 				float s = Mathf.Sin(t * Mathf.PI * waves) * (1f - t);
 				return start + p * (s < 0f ? s * elasticity : s);
-			}, null).SetEase(Ease.Linear);
+			}).SetEase(Ease.Linear);
 		}
 
-		// A random offset in the XY plane each update, fading out to the start position.
-		public static Tweener DOShakePosition(this Transform target, float duration, float strength = 1f, int vibrato = 10,
-			float randomness = 90f, bool snapping = false, bool fadeOut = true)
-			=> DOTween.Make(target, () => target.position, v => target.position = v, Vector3.zero, duration, (start, unused, t) =>
-				t >= 1f ? start : start + (Vector3)(UnityEngine.Random.insideUnitCircle * strength * (fadeOut ? 1f - t : 1f)), null).SetEase(Ease.Linear);
-
 		public static Tweener DOColor(this SpriteRenderer target, Color endValue, float duration)
-			=> DOTween.Make(target, () => target.color, c => target.color = c, endValue, duration, DOTween.LerpC, DOTween.AddC);
+			=> DOTween.Make(target, () => target.color, c => target.color = c, endValue, duration, DOTween.LerpC);
 		public static Tweener DOFade(this SpriteRenderer target, float endValue, float duration)
-			=> DOTween.Make(target, () => target.color.a, a => { Color c = target.color; c.a = a; target.color = c; }, endValue, duration, DOTween.LerpF, DOTween.AddF);
+			=> DOTween.Make(target, () => target.color.a, a => { Color c = target.color; c.a = a; target.color = c; }, endValue, duration, DOTween.LerpF);
 
 		public static Tweener DOOrthoSize(this Camera target, float endValue, float duration)
-			=> DOTween.Make(target, () => target.orthographicSize, v => target.orthographicSize = v, endValue, duration, DOTween.LerpF, DOTween.AddF);
+			=> DOTween.Make(target, () => target.orthographicSize, v => target.orthographicSize = v, endValue, duration, DOTween.LerpF);
 
 		public static Tweener DOFade(this AudioSource target, float endValue, float duration)
-			=> DOTween.Make(target, () => target.volume, v => target.volume = v, Mathf.Clamp01(endValue), duration, DOTween.LerpF, DOTween.AddF);
-		public static Tweener DOPitch(this AudioSource target, float endValue, float duration)
-			=> DOTween.Make(target, () => target.pitch, v => target.pitch = v, endValue, duration, DOTween.LerpF, DOTween.AddF);
+			=> DOTween.Make(target, () => target.volume, v => target.volume = v, Mathf.Clamp01(endValue), duration, DOTween.LerpF);
 	}
 
 	public static class ShortcutExtensions46
 	{
 		public static Tweener DOColor(this Image target, Color endValue, float duration)
-			=> DOTween.Make(target, () => target.color, c => target.color = c, endValue, duration, DOTween.LerpC, DOTween.AddC);
+			=> DOTween.Make(target, () => target.color, c => target.color = c, endValue, duration, DOTween.LerpC);
 		public static Tweener DOFade(this Image target, float endValue, float duration)
-			=> DOTween.Make(target, () => target.color.a, a => { Color c = target.color; c.a = a; target.color = c; }, endValue, duration, DOTween.LerpF, DOTween.AddF);
+			=> DOTween.Make(target, () => target.color.a, a => { Color c = target.color; c.a = a; target.color = c; }, endValue, duration, DOTween.LerpF);
 		public static Tweener DOFillAmount(this Image target, float endValue, float duration)
-			=> DOTween.Make(target, () => target.fillAmount, v => target.fillAmount = v, Mathf.Clamp01(endValue), duration, DOTween.LerpF, DOTween.AddF);
+			=> DOTween.Make(target, () => target.fillAmount, v => target.fillAmount = v, Mathf.Clamp01(endValue), duration, DOTween.LerpF);
 	}
 
 	public static class TweenSettingsExtensions
@@ -459,13 +409,9 @@ namespace DG.Tweening
 		public static T SetUpdate<T>(this T t, bool isIndependentUpdate) where T : Tween { t.unscaled = isIndependentUpdate; return t; }
 		public static T OnUpdate<T>(this T t, TweenCallback action) where T : Tween { t.onUpdate = action; return t; }
 		public static T OnComplete<T>(this T t, TweenCallback action) where T : Tween { t.onComplete = action; return t; }
-		public static T OnStart<T>(this T t, TweenCallback action) where T : Tween { t.onStart = action; return t; }
-		public static T OnKill<T>(this T t, TweenCallback action) where T : Tween { t.onKill = action; return t; }
 		public static T SetLoops<T>(this T t, int loops) where T : Tween { t.loops = loops == 0 ? 1 : loops; return t; }
 		public static T SetLoops<T>(this T t, int loops, LoopType loopType) where T : Tween { t.loopType = loopType; return t.SetLoops(loops); }
-		public static T SetDelay<T>(this T t, float delay) where T : Tween { t.delay = t.delayLeft = delay; return t; }
 		public static T SetId<T>(this T t, object id) where T : Tween { t.id = id; return t; }
-		public static T SetRelative<T>(this T t, bool isRelative = true) where T : Tween { t.relative = isRelative; return t; }
 
 		/// <summary>Only DOPath tweens look ahead; on other tweens this does nothing.</summary>
 		public static Tweener SetLookAt(this Tweener t, float lookAhead)
@@ -474,11 +420,7 @@ namespace DG.Tweening
 			return t;
 		}
 
-		public static Sequence Append(this Sequence s, Tween t) { s.AddAppend(t, null, 0f); return s; }
-		public static Sequence Join(this Sequence s, Tween t) { s.AddJoin(t); return s; }
-		public static Sequence AppendInterval(this Sequence s, float interval) { s.AddAppend(null, null, interval); return s; }
-		public static Sequence AppendCallback(this Sequence s, TweenCallback callback) { s.AddAppend(null, callback, 0f); return s; }
-		public static Sequence Insert(this Sequence s, float atPosition, Tween t) { s.Add(atPosition, t, null); return s; }
+		public static Sequence Append(this Sequence s, Tween t) { s.Add(t); return s; }
 	}
 
 	public static class TweenExtensions
@@ -499,18 +441,8 @@ namespace DG.Tweening
 			t.Kill();
 		}
 
-		public static void Complete(this Tween t) => t.Complete();
 		public static T Pause<T>(this T t) where T : Tween { t.playing = false; return t; }
 		public static T Play<T>(this T t) where T : Tween { t.playing = true; return t; }
-
-		public static void Restart(this Tween t, bool includeDelay = true)
-		{
-			if (!t.active) return;
-			t.playing = true;
-			t.completed = false;
-			t.delayLeft = includeDelay ? t.delay : 0f;
-			if (t.started) { t.curLoop = 0; t.NewLoop(); t.SetPosition(0f); }
-		}
 
 		public static bool IsPlaying(this Tween t) => t.active && t.playing && !t.completed;
 		public static bool IsActive(this Tween t) => t.active;

@@ -25,11 +25,6 @@ namespace Com.LuisPedroFonseca.ProCamera2D
 			return target;
 		}
 
-		public void RemoveCameraTarget(Transform targetTransform, float duration = 0f)
-		{
-			CameraTargets.RemoveAll(t => t.TargetTransform == targetTransform);
-		}
-
 		public void RemoveAllCameraTargets(float duration = 0f)
 		{
 			CameraTargets.Clear();

@@ -34,11 +34,9 @@ namespace UnityEngine
 				return Encoding.UTF8.GetBytes(sb.ToString());
 			}
 		}
-
-		public Dictionary<string, string> headers => new Dictionary<string, string> { { "Content-Type", "application/x-www-form-urlencoded" } };
 	}
 
-	public partial class WWW : CustomYieldInstruction, IDisposable
+	public partial class WWW : CustomYieldInstruction
 	{
 		static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
 
@@ -47,12 +45,6 @@ namespace UnityEngine
 		string failure;
 
 		public string url { get; }
-
-		public WWW(string url)
-		{
-			this.url = url;
-			Start(() => client.GetAsync(url));
-		}
 
 		public WWW(string url, WWWForm form)
 		{
@@ -89,12 +81,8 @@ namespace UnityEngine
 			});
 		}
 
-		public bool isDone => done;
 		public string text => done ? body : "";
 		public string error => done ? failure : null;
-		public byte[] bytes => Encoding.UTF8.GetBytes(text);
 		public override bool keepWaiting => !done;
-
-		public void Dispose() { }
 	}
 }

@@ -22,7 +22,6 @@ namespace UnityEngine
 		public float maxDistance { get; set; } = 500f;
 		public bool loop { get; set; }
 		public bool playOnAwake { get; set; } = true;
-		public bool mute { get; set; }
 		public float time { get; set; }
 		[field: System.NonSerialized] public bool isPlaying { get; private set; }
 
@@ -47,10 +46,6 @@ namespace UnityEngine
 		}
 
 		public void PlayDelayed(float delay) => Play();
-
-		// A one-shot does not change clip or isPlaying.
-		public void PlayOneShot(AudioClip clip) { }
-		public void PlayOneShot(AudioClip clip, float volumeScale) { }
 
 		public void Stop()
 		{

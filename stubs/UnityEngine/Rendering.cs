@@ -52,9 +52,6 @@ namespace UnityEngine
 
 		public Color startColor { get; set; } = Color.white;
 		public Color endColor { get; set; } = Color.white;
-		public float startWidth { get; set; } = 1f;
-		public float endWidth { get; set; } = 1f;
-		public bool useWorldSpace { get; set; } = true;
 
 		public int positionCount
 		{
@@ -68,8 +65,6 @@ namespace UnityEngine
 		}
 
 		public void SetPosition(int index, Vector3 position) => m_Positions[index] = position;
-
-		public Vector3 GetPosition(int index) => m_Positions[index];
 
 		// Sets the first positionCount points (or fewer, if the array is shorter).
 		public void SetPositions(Vector3[] positions) => System.Array.Copy(positions, m_Positions, System.Math.Min(positions.Length, m_Positions.Length));
