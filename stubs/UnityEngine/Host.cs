@@ -1,5 +1,5 @@
 // Not part of Unity: the host calls that the engine would make (frames, physics contacts, prefabs, reset) and the
-// records of what the game asked the engine for. Input/screen setters live in H1b's part of this partial class;
+// records of what the game asked the engine for. Input/screen setters live in Platform.cs's part of this partial class;
 // plug-ins hook into the frame through the partial methods below.
 using System;
 using System.Collections.Generic;
