@@ -15,7 +15,7 @@ public class AdManager : TrickBehaviour2D
 	private EventHandler<EventArgs> _onSkippedOrClosed;
 	private EventHandler<EventArgs> _onLeftApplication;
 	private EventHandler<EventArgs> _onStarted;
-	private bool _rewarded;
+	private bool _reported;
 
 	public override void Awake()
 	{
@@ -57,7 +57,7 @@ public class AdManager : TrickBehaviour2D
 		_onSkippedOrClosed = onSkippedOrClosed;
 		_onLeftApplication = onLeftApplication;
 		_onStarted = onStarted;
-		_rewarded = false;
+		_reported = false;
 
 		// Listens only while this video plays; HandleClosed or HandleFailedToLoad stops listening.
 		video.OnAdFailedToLoad += HandleFailedToLoad;
@@ -83,27 +83,34 @@ public class AdManager : TrickBehaviour2D
 			_onStarted(this, args);
 	}
 
+	/// <summary>
+	/// The reward and the leaving of the app report once a video, whichever comes first.
+	/// </summary>
 	private void HandleRewarded(object sender, Reward args)
 	{
-		_rewarded = true;
+		if (_reported)
+			return;
+		_reported = true;
 		if (_onRewarded != null)
 			_onRewarded(this, args);
 	}
 
 	private void HandleLeftApplication(object sender, EventArgs args)
 	{
-		_onSkippedOrClosed = null;
+		if (_reported)
+			return;
+		_reported = true;
 		if (_onLeftApplication != null)
 			_onLeftApplication(this, args);
 	}
 
 	/// <summary>
-	/// A video closed after its reward or its leaving the app has already been reported; one closed
-	/// before is a skip.
+	/// A video closed after its reward or its leaving the app reports nothing more; one closed before
+	/// either is a skip.
 	/// </summary>
 	private void HandleClosed(object sender, EventArgs args)
 	{
-		EventHandler<EventArgs> callback = _rewarded ? null : _onSkippedOrClosed;
+		EventHandler<EventArgs> callback = _reported ? null : _onSkippedOrClosed;
 		StopListening();
 		// VideoReward.AdStartedCallback pauses the game's sounds for the video; they come back when it closes.
 		MusicManager.Instance.SetPause(false);
