@@ -406,6 +406,7 @@ public class LeaderboardTests : IDisposable
 
 		RunTo(2.05f);
 		StepUntil(() => { lock (served) return served.Contains("rank"); });
+		StepUntil(() => Shown(controller, Board.Alltime) == (rank, score));
 		Settle(200);
 
 		Assert.Equal((rank, score), Shown(controller, Board.Alltime));
