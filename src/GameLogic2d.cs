@@ -59,6 +59,9 @@ public class GameLogic2d : TrickBehaviour2D
 
 	private bool HoldSide(bool rightSide, bool held, bool wasHeld)
 	{
+		// A side neither held nor let go this frame has nothing to do, so the flippers are not looked up.
+		if (!held && !wasHeld)
+			return false;
 		foreach (Flipper2d flipper in FindObjectsOfType<Flipper2d>())
 		{
 			if (flipper.RightFlipper != rightSide)
