@@ -30,13 +30,6 @@ public class ProgressTests : IDisposable
 
 	private static TextMeshProUGUI Tmp(GameObject parent) => SceneKit.Label("L", parent);
 
-	private static T Ui<T>(GameObject parent, string name = "U") where T : Component
-	{
-		var go = SceneKit.Make(name, parent);
-		go.SetActive(true);
-		return go.AddComponent<T>();
-	}
-
 	private static void Managers()
 	{
 		SceneKit.Managers();
@@ -149,7 +142,7 @@ public class ProgressTests : IDisposable
 		stats.HighScoreLabel = Tmp(go);
 		// BestScoreWithoutContinues is left to the scene: the pop-up shows the best score in HighScoreLabel.
 		var fields = typeof(StatsPopUp).GetFields().Where(f => f.FieldType == typeof(Text) && f.Name != "BestScoreWithoutContinues").ToArray();
-		var texts = fields.Select(f => { var t = Ui<Text>(go); f.SetValue(stats, t); return t; }).ToArray();
+		var texts = fields.Select(f => { var t = SceneKit.Ui<Text>("U", go); f.SetValue(stats, t); return t; }).ToArray();
 		go.SetActive(true);
 		Assert.Equal("0", stats.HighScoreLabel.text);
 		Assert.All(texts, t => Assert.Equal("0", t.text));
@@ -174,7 +167,7 @@ public class ProgressTests : IDisposable
 		foreach (var f in typeof(PinballCadetMissionUI).GetFields())
 		{
 			if (f.FieldType == typeof(TextMeshProUGUI)) f.SetValue(ui, Tmp(go));
-			else if (f.FieldType == typeof(Image)) f.SetValue(ui, Ui<Image>(go));
+			else if (f.FieldType == typeof(Image)) f.SetValue(ui, SceneKit.Ui<Image>("U", go));
 		}
 		ui.MissionsPage = SceneKit.Make("Missions", go);
 		ui.PlayerStatsPage = SceneKit.Make("Player", go);
@@ -321,7 +314,7 @@ public class ProgressTests : IDisposable
 		var rows = Enumerable.Range(0, 3).Select(i => { var row = SceneKit.Make("Row" + i, go); row.SetActive(true); return row; }).ToArray();
 		Set(popUp, "_missionLabels", rows.Select(Tmp).ToArray());
 		Set(popUp, "_missionTicks", rows.Select(r => SceneKit.Make("Tick", r)).ToArray());
-		Set(popUp, "_missionFills", rows.Select(r => Ui<Image>(r)).ToArray());
+		Set(popUp, "_missionFills", rows.Select(r => SceneKit.Ui<Image>("U", r)).ToArray());
 		go.SetActive(true);
 		return popUp;
 	}

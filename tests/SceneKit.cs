@@ -182,7 +182,8 @@ public static class SceneKit
 		return root;
 	}
 
-	static T Ui<T>(string name, GameObject parent) where T : Component
+	/// <summary>An active child holding the component.</summary>
+	public static T Ui<T>(string name, GameObject parent) where T : Component
 	{
 		var go = Make(name, parent);
 		go.SetActive(true);
