@@ -95,13 +95,14 @@ public class Bumper2d : TrickBehaviour2D
         }
 
         // The random x offset always points away from the bumper, within BumperForceRandomRange:
-        // negative when the object is left of it, positive otherwise.
+        // negative when the object is left of it, positive otherwise. It is subtracted, so the
+        // negated impulse below keeps its direction.
         float xAddedForce = transform.position.x > collisionGameObject.transform.position.x ? Random.Range(-GlobalDeclarations.BumperForceRandomRange,
             0) : Random.Range(0, GlobalDeclarations.BumperForceRandomRange);
         float yAddedForce = Random.Range(-GlobalDeclarations.BumperForceRandomRange, GlobalDeclarations.BumperForceRandomRange);
 
         Vector3 impactDirection = Vector3.Scale(contactPoint.normal, bumperForce);
-        Vector3 impactDirectionRandom = impactDirection + new Vector3(xAddedForce, yAddedForce, 0);
+        Vector3 impactDirectionRandom = impactDirection - new Vector3(xAddedForce, yAddedForce, 0);
 
         // Modify force applied relative to balls mass
         var forceFactorForBallMass = objectRigidbody.mass / GlobalDeclarations.BallMass;

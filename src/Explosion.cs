@@ -12,6 +12,7 @@ public class Explosion : TrickBehaviour2D
 	private string _explosionAnimationName;
 	public float ExplosionLengthMultiplier;
 	private float _animationTime;
+	private int _sortingOrder;
 	
 	public override void Awake()
 	{
@@ -26,6 +27,7 @@ public class Explosion : TrickBehaviour2D
 		_explosionAnimationName = _explosionAnimation.runtimeAnimatorController.animationClips[0].name;
 		// For example, a 0.5s clip with a multiplier of 2 lasts 1s.
 		_animationTime 		   = _explosionAnimation.runtimeAnimatorController.animationClips[0].length * ExplosionLengthMultiplier;
+		_sortingOrder		   = spriteRenderer.sortingOrder;
 	}
 	
 	void OnEnable()
@@ -45,8 +47,8 @@ public class Explosion : TrickBehaviour2D
 	public virtual void SetColor(Color color)
 	{
 		spriteRenderer.color = color;
-		// Each call lowers sortingOrder by one more step.
-		spriteRenderer.sortingOrder--;
+		// A coloured explosion is drawn one step below its own sorting order, however often it is reused.
+		spriteRenderer.sortingOrder = _sortingOrder - 1;
 	}
 	
 	protected void DisableIn()

@@ -51,6 +51,8 @@ public class Flipper2d : TrickBehaviour2D
     private List<GameObject> _collidingObjects;
     private bool _hasPlayedDown;
     private bool _goingUp;
+    private Coroutine _enableCollider;
+    private Coroutine _disableCollider;
     public override void Awake()
     {
         base.Awake();
@@ -137,6 +139,17 @@ public class Flipper2d : TrickBehaviour2D
         if (canPlaySound)
         {
             _goingUp = true;
+            // A rise or fall still pending from the last flip would undo this one, so it is stopped,
+            // and the balls hit during the last rise can be hit again now.
+            if (_enableCollider != null)
+            {
+                StopCoroutine(_enableCollider);
+            }
+            if (_disableCollider != null)
+            {
+                StopCoroutine(_disableCollider);
+            }
+            HitDuringUp.Clear();
             // The kick comes before the collider tween. The delay is FlipUpActivationDelay when a
             // ball was hit, otherwise 0.
             float delay = ImpactBall();
@@ -148,7 +161,7 @@ public class Flipper2d : TrickBehaviour2D
             {
                 ActiveCollider.SetActive(true);
             }
-            StartCoroutine(EnableCollider(delay));
+            _enableCollider = StartCoroutine(EnableCollider(delay));
             if (FlipperSprite != null)
             {
                 FlipperSprite.sprite = ActiveSprite;
@@ -186,9 +199,9 @@ public class Flipper2d : TrickBehaviour2D
         }
         _hasPlayedDown = true;
         // The collider returns to rest after FlipDownActivationDelay. HitDuringUp is cleared at
-        // that point, so balls can be hit on the next flip.
+        // that point, or by the next flip if it comes sooner, so balls can be hit on the next flip.
         ActiveCollider.SetActive(false);
-        StartCoroutine(DisableCollider(GlobalDeclarations.FlipDownActivationDelay));
+        _disableCollider = StartCoroutine(DisableCollider(GlobalDeclarations.FlipDownActivationDelay));
     }
 
     private IEnumerator EnableCollider(float delay)
@@ -243,11 +256,10 @@ public class Flipper2d : TrickBehaviour2D
             for (int i = 0; i < _collidingObjects.Count; i++)
             {
                 GameObject ball = _collidingObjects[i];
-                // A ball already hit during this rise ends the whole pass with delay 0. Balls
-                // later in the list are not kicked.
+                // A ball already hit during this rise is skipped; the balls after it are still kicked.
                 if (HitDuringUp.Contains(ball))
                 {
-                    return 0;
+                    continue;
                 }
 
                 HitDuringUp.Add(ball);

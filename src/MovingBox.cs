@@ -66,7 +66,7 @@ public class MovingBox : TrickBehaviour2D
         }
 
         shards.transform.position = contactPoint.point;
-        shards.transform.rotation *= Quaternion.FromToRotation(transform.position, contactPoint.point);
+        shards.transform.rotation = Quaternion.FromToRotation(Vector3.left, (Vector3)contactPoint.point - transform.position);
 
         // Killing the move tween first stops its OnComplete from despawning the box again after it
         // has been pooled or reused.

@@ -44,8 +44,6 @@ public class PiecedEnemyController : TrickBehaviour2D
         for (int i = EnemyPieces.Length - 1; i >= 0; i--)
         {
             var deformablePiece = EnemyPieces[i];
-            // Removed pieces count too: Update counts them among the destroyed ones.
-            _initialPieces++;
 
             if (i > PinballCadetMissionManager.CurrentTargetsLevel)
             {
@@ -53,6 +51,8 @@ public class PiecedEnemyController : TrickBehaviour2D
             }
             else
             {
+                // Only the kept pieces count: Update leaves the removed ones out of the destroyed ones.
+                _initialPieces++;
                 _totalLife += deformablePiece.Life;
 
                 if (deformablePiece.IsHeadPiece)
@@ -86,7 +86,8 @@ public class PiecedEnemyController : TrickBehaviour2D
         // Mutes the boss audio while the game is paused.
         EnemyAudio.enabled = Time.timeScale > 0;
 
-        var destroyedPieces = 0;
+        // The removed pieces are null too, so the count starts below zero by their number.
+        var destroyedPieces = _initialPieces - EnemyPieces.Length;
         _currentLife = 0;
 
         foreach (var piece in EnemyPieces)

@@ -16,9 +16,13 @@ public abstract class PlayerProjectile : TrickBehaviour2D
 	protected Vector3 _endPosition;
 	protected Vector3 _initialPosition;
 	protected float _elapsedTime;
+	private bool _destinationReached;
 	
 	void FixedUpdate () 
 	{
+		// Once the flight is over, the path is no longer rebuilt and the projectile dies only once.
+		if(_destinationReached)
+			return;
 		// Inside FixedUpdate, Time.deltaTime returns the fixed timestep.
 		_elapsedTime += Time.deltaTime;
 		UpdatePath();		
@@ -47,6 +51,7 @@ public abstract class PlayerProjectile : TrickBehaviour2D
 	
 	public void DestinationReached()
 	{
+		_destinationReached = true;
 		_coroutineHandles.Add(Timing.RunCoroutine(_DieIn(GlobalDeclarations.StarParticleExplosionDuration)));
 	}
 	
@@ -68,8 +73,9 @@ public abstract class PlayerProjectile : TrickBehaviour2D
 			if(t<=1.0f)
 			{
 				_path = CalculatePath();
-				// Goto jumps the new tween to the time already flown, so the projectile moves on
-				// without restarting.
+				// The last step's tween is dropped. Goto jumps the new tween to the time already flown,
+				// so the projectile moves on without restarting.
+				transform.DOKill();
 				transform.DOPath(_path, GlobalDeclarations.PlayerProjectilePathDuration,PathType.CatmullRom, PathMode.Ignore, 7,Color.red).SetEase(Ease.Linear).Goto(_elapsedTime);											
 				return;
 			}

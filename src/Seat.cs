@@ -46,7 +46,7 @@ public class Seat : TrickBehaviour2D
 			collider2D.enabled = false;
 			GameObject shards = TrickPoolManager.Instance.GetRedShards();
 			shards.transform.position = contact.point;
-			shards.transform.rotation *= Quaternion.FromToRotation(transform.position, contact.point);
+			shards.transform.rotation = Quaternion.FromToRotation(Vector3.left, (Vector3)contact.point - transform.position);
 			HelperMethods.ChangeParticleRendererSortingLayer(shards, spriteRenderer.sortingLayerID);
 			CommonCollisionCode(collision, contact);
 			// IsHit stays true from here on, so a broken seat reports to SeatController only once,
@@ -61,7 +61,7 @@ public class Seat : TrickBehaviour2D
 			spriteRenderer.sprite = BoardStateManager.Instance.RedSeatSprite;
 			GameObject shards = TrickPoolManager.Instance.GetYellowShards();
 			shards.transform.position = contact.point;
-			shards.transform.rotation *= Quaternion.FromToRotation(transform.position, contact.point);
+			shards.transform.rotation = Quaternion.FromToRotation(Vector3.left, (Vector3)contact.point - transform.position);
 			HelperMethods.ChangeParticleRendererSortingLayer(shards, spriteRenderer.sortingLayerID);
 			CommonCollisionCode(collision, contact);
 			// The gold seat re-arms after 0.5s, so further contacts from the same impact cannot

@@ -29,6 +29,8 @@ public class ShootingTarget : TrickBehaviour2D
         //set the animator to blank target
         animator.Play(animator.runtimeAnimatorController.animationClips[1].name, 0, 0f);
         _currentAnimationIndex = 2;
+        // A blank target counts as hit until the group's reset arms it.
+        _isHit = true;
     }
 
     private void OnCollisionEnter2D(Collision2D collision)

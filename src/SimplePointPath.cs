@@ -120,9 +120,13 @@ public class SimplePointPath : TrickBehaviour2D, IFollowPath
         {
             try
             {
-                walker.transform.DOPath(GetPathPointsAsVectorInternal(), PathDuration, PathType.CatmullRom, PathMode.Ignore, 7, Color.red)
-                    .SetLookAt(0.01f)
-                    .SetEase(Ease.Linear)
+                var pathTween = walker.transform.DOPath(GetPathPointsAsVectorInternal(), PathDuration, PathType.CatmullRom, PathMode.Ignore, 7, Color.red);
+                // The walker turns to face along the path only when asked to.
+                if (orientToPath)
+                {
+                    pathTween.SetLookAt(0.01f);
+                }
+                pathTween.SetEase(Ease.Linear)
                     .SetLoops(Loop ? -1 : 1)
                     .OnComplete(NotifyObservers)
                     .SetId(walker.GetInstanceID() + "move");

@@ -124,9 +124,13 @@ public class SquarePath : TrickBehaviour2D, IFollowPath
         return PathPoints.Select(t => t.position).ToArray();
     }
 
+    /// <summary>
+    /// The point of the slot that PutOnPath fills next; the first point when every slot is busy.
+    /// </summary>
     Vector3 IFollowPath.GetPathInitialPosition()
     {
-        return PathPoints[_currentPosition].transform.position;
+        int slot = _currentPosition < PathPoints.Count() ? _currentPosition : Array.FindIndex(_pathWalkersPositions, w => w == null || w.Dying());
+        return PathPoints[Mathf.Max(slot, 0)].transform.position;
     }
 
     /// <summary>

@@ -26,10 +26,7 @@ public class Star2d : TrickBehaviour2D
 		spriteRenderer		= StarSprite.GetComponent<SpriteRenderer>();
 		if(_animator!=null)
 			_animator.enabled	= false;
-	}
-	
-	void Start()
-	{
+		// Registered when created, so a star that starts inactive still counts in its set.
 		if(StarController.Instance != null)
 			StarController.Instance.AddStarToList(this);
 	}

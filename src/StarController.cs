@@ -51,8 +51,7 @@ public class StarController : TrickBehaviour2D
 		if(isSecondFloor)
 		{
 			BoardStateManager.Instance.SecondFloorObjects.Add(newStar);
-			// Second-floor stars start inactive. Their Start, and so AddStarToList, runs only when
-			// they are first activated.
+			// Second-floor stars start inactive; they were already added to the set on creation.
 			newStar.SetActive(false);
 		}		
 	}

@@ -82,6 +82,18 @@ public class BoardTests : IDisposable
 		Touching(1, LeftHalf);
 		Assert.True(flipper.IsUp());
 		Assert.Equal(velocity, ball.GetComponent<Rigidbody2D>().velocity);
+
+		// Let go and pressed again at once: the last flip's pending fall and rise are dropped, so the
+		// flipper stays up and its new rise kicks a second ball that comes late, after the first one.
+		var other = SceneKit.Ball(new Vector3(1f, 0.2f, 0));
+		Host.Step();
+		Touching(1, LeftHalf);
+		Host.Collide(flipper.Collider.gameObject, ball, ball.transform.position, Vector2.up, Vector2.zero);
+		Touching(4, LeftHalf);
+		Host.Collide(flipper.Collider.gameObject, other, other.transform.position, Vector2.up, Vector2.zero);
+		Assert.NotEqual(Vector2.zero, other.GetComponent<Rigidbody2D>().velocity);
+		Touching(12, LeftHalf);
+		Assert.Equal(30f, flipper.Collider.transform.localEulerAngles.z, 1);
 	}
 
 	[Fact]
@@ -373,6 +385,9 @@ public class BoardTests : IDisposable
 		ShootingTarget[] armed = targets.Where(t => t.animator.CurrentState == "TargetArmed").ToArray();
 		Assert.Equal((16, 12), (targets.Length, armed.Length));
 		Host.Run(1f);
+		// A target the reset left blank scores nothing and leaves the count alone.
+		Hit(targets.Except(armed).First(), ball);
+		Assert.Equal((0, "12"), (Score, MenuLogic2d.Instance.RemainingEnemiesLabel.text));
 
 		foreach (ShootingTarget target in armed) Hit(target, ball);
 		Host.Run(1.1f);

@@ -291,6 +291,8 @@ public class EffectsTests : IDisposable
 		Until(1f);
 		Near(V(2, 0), walker.transform.position);
 		Assert.Equal(0, finished);
+		// Only the walker put on the path with orientToPath turns to face along it.
+		Assert.Equal((false, Vector3.zero), (walker.transform.eulerAngles == Vector3.zero, looper.transform.eulerAngles));
 		// Each walker's tween carries its own id.
 		Assert.Equal((1, 1), (DOTween.Kill(walker.GetInstanceID() + "move", true), DOTween.Kill(looper.GetInstanceID() + "move")));
 		Assert.Equal((V(2, 2), 1), (walker.transform.position, finished));
@@ -306,11 +308,12 @@ public class EffectsTests : IDisposable
 		Until(1.8f);
 		for (int i = 0; i < 4; i++) Near(corners[(i + 1) % 4].position, enemies[i].transform.position);
 
-		// A dying enemy's slot is refilled; with every slot busy a walker is not placed.
+		// A dying enemy's slot is the next start and is refilled; with every slot busy a walker is not placed.
 		Hit(enemies[1], SceneKit.Ball(Vector3.zero));
+		Vector3 next = square.GetPathInitialPosition();
 		square.PutOnPath(enemies[4].gameObject, false);
 		square.PutOnPath(enemies[5].gameObject, false);
-		Assert.Equal((true, corners[2].position, V(9, 9)), (enemies[1].Dying(), enemies[4].transform.position, enemies[5].transform.position));
+		Assert.Equal((true, corners[2].position, corners[2].position, V(9, 9)), (enemies[1].Dying(), next, enemies[4].transform.position, enemies[5].transform.position));
 		Until(3.3f);
 		Assert.True(enemies[1] == null);
 		Near(corners[2].position, enemies[0].transform.position);
@@ -319,10 +322,13 @@ public class EffectsTests : IDisposable
 
 	private class Dart : PlayerProjectile
 	{
+		public static int Deaths;
+
 		void Start() => _initialPosition = transform.position;
 
 		protected override IEnumerator<float> _DieIn(float seconds)
 		{
+			Deaths++;
 			Destroy(gameObject, seconds);
 			yield break;
 		}
@@ -335,6 +341,7 @@ public class EffectsTests : IDisposable
 		var dart = Obj<Dart>("Dart", d => d.EndPosition = V(4, 4));
 		var seeker = Obj<Dart>("Seeker", d => { d.FollowTarget = true; d.Target = target; });
 		On(dart, seeker);
+		Dart.Deaths = 0;
 
 		Until(0.6f);
 		Vector3 mid = dart.transform.position, left = seeker.transform.position;
@@ -346,7 +353,8 @@ public class EffectsTests : IDisposable
 		Until(1.25f);
 		Near(V(4, 4), dart.transform.position);
 		Host.Run(GlobalDeclarations.StarParticleExplosionDuration + 0.05f);
-		Assert.True(dart == null);
+		// Each dies once, however many physics steps pass before it is gone.
+		Assert.Equal((true, 2), (dart == null, Dart.Deaths));
 	}
 
 	[Fact]
@@ -367,18 +375,18 @@ public class EffectsTests : IDisposable
 		Assert.Equal(("battle", 0.5f, true), (music.clip.name.ToLower(), music.volume, music.isPlaying));
 		Assert.Equal((true, 1f, false), (pieces[3] == null, mover.SpeedMultiplier, hum.isPlaying));
 
-		// Its health bar fills for a second; then the piece removed at level 2 counts as gone.
+		// Its health bar fills for a second; the piece removed at level 2 does not count as destroyed.
 		Host.Run(1f);
-		Assert.Equal((0.9f, 1.05f, 1.05f, true), (mover.SpeedMultiplier, music.pitch, hum.pitch, hum.isPlaying));
+		Assert.Equal((1f, 1f, 1f, true), (mover.SpeedMultiplier, music.pitch, hum.pitch, hum.isPlaying));
 
 		var ball = SceneKit.Ball(Vector3.zero);
 		Hit(pieces[0], ball);
 		Hit(pieces[1], ball);
 		Host.Step();
 		Host.Step();
-		Assert.Equal((0.8f, 1.1f, "HeadDamage", 2), (mover.SpeedMultiplier, music.pitch, head.CurrentState, pieces[0].Life));
+		Assert.Equal((0.9f, 1.05f, "HeadDamage", 2), (mover.SpeedMultiplier, music.pitch, head.CurrentState, pieces[0].Life));
 		float x = boss.transform.position.x;
 		Host.Run(0.5f);
-		Assert.Equal(0.4f, boss.transform.position.x - x, 2);
+		Assert.Equal(0.45f, boss.transform.position.x - x, 2);
 	}
 }
