@@ -428,9 +428,9 @@ public class LeaderboardsController : TrickBehaviour2D
 
                 var validString = values.AsArray;
 
-                // The reply's "values" holds the player id, token and nickname in that order.
-                // Fewer than two entries is treated as a service error, and an id or token of "0"
-                // as wrong credentials.
+                // The reply's "values" holds the player id, token and nickname in that order; a
+                // reply without the nickname keeps the player's name. Fewer than two entries is
+                // treated as a service error, and an id or token of "0" as wrong credentials.
                 if (validString.Count < 2)
                 {
                     //Something went wrong. Return an error msg.
@@ -446,7 +446,7 @@ public class LeaderboardsController : TrickBehaviour2D
                     //Login succesful. Save the user's credentials.
                     string playerId = validString[0].Value;
                     string playerToken = validString[1].Value;
-                    string nickname = validString[2].Value;
+                    string nickname = validString.Count > 2 ? validString[2].Value : GetPlayerName();
 
                     PlayerPrefs.SetString(GlobalDeclarations.PlayerNameKey, nickname);
                     PlayerPrefs.SetString(GlobalDeclarations.PlayerIdKey, playerId);

@@ -83,8 +83,8 @@ public class LevelPanelManager : TrickBehaviour2D {
 					if(TextMeshLevelScore != null)
 						TextMeshLevelScore.text = score.ToString();
 				}
-				// Accumulates across calls, so a later call tallies from the running total.
-				_talliedScore += score;
+				// The score is the round's running total, so a later call tallies from this one.
+				_talliedScore = score;
 			}
 			else 
 			{

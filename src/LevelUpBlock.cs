@@ -27,6 +27,7 @@ public class LevelUpBlock : TrickBehaviour2D {
     private GlobalDeclarations.PlayerRanks _initialRank;
     public Animator BadgeAnimator;
     private int _score;
+    private Dictionary<TextMeshProUGUI, float> _originalFontSizes = new Dictionary<TextMeshProUGUI, float>();
     
 
     /// <summary>
@@ -224,7 +225,11 @@ public class LevelUpBlock : TrickBehaviour2D {
     }
 
     void AnimateText( TextMeshProUGUI text, float sizeIncrease) {
-        float _originalFontSize = PlayerRank.fontSize;
+        // Each label's own size, kept from its first animation, so a bounce that starts before the
+        // last one settles still returns to it.
+        float _originalFontSize;
+        if( !_originalFontSizes.TryGetValue( text, out _originalFontSize))
+            _originalFontSizes[text] = _originalFontSize = text.fontSize;
 
         float fromSize = _originalFontSize;
         float toSize = _originalFontSize * sizeIncrease;

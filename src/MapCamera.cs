@@ -96,11 +96,11 @@ public class MapCamera : TrickBehaviour2D
 		Vector2 cameraPosition = transform.position;
 		Vector2 from = cameraPosition;
 		Vector2 to = toPosition;		
-		// This tweens a local copy so every step passes through CenterCamera. Its target is not
-		// the transform, so transform.DOKill on touch does not stop it.
+		// This tweens a local copy so every step passes through CenterCamera. Its id is the
+		// transform, so transform.DOKill on touch stops it and the drag takes over.
 		DOTween.To(() => from, x => from = x, to, duration).OnUpdate(() => {
 			CenterCamera(from);
-		});
+		}).SetId(transform);
 	}
 	
 	void HandleTouchInput()

@@ -221,8 +221,10 @@ public class MusicManager : TrickBehaviour2D
         base.Awake();
 
         // The manager survives scene loads. Instance always points at whichever copy ran Awake
-        // last.
+        // last, and the copy it pointed at before is destroyed.
         DontDestroyOnLoad(transform.gameObject);
+        if (Instance != null)
+            Destroy(Instance.gameObject);
         Instance = this;
         _lockedSounds = new List<AudioSource>();
 
@@ -296,15 +298,17 @@ public class MusicManager : TrickBehaviour2D
         try
         {
             // Returns early only when LevelMusic is missing. A missing GameplayMusicAudio or
-            // MissionFailedAudio throws here, and the empty catch silences it.
+            // MissionFailedAudio is skipped, so the level music still starts.
             if (LevelMusic == null)
             {
                 return;
             }
 
             // Gameplay music is switched on before mission-failed music is switched off.
-            GameplayMusicAudio.SetActive(true);
-            MissionFailedAudio.SetActive(false);
+            if (GameplayMusicAudio != null)
+                GameplayMusicAudio.SetActive(true);
+            if (MissionFailedAudio != null)
+                MissionFailedAudio.SetActive(false);
             LevelMusic.SetActive(true);
         }
         catch (Exception)
@@ -336,7 +340,8 @@ public class MusicManager : TrickBehaviour2D
         {
             // Unlike PlayLevelMusic, this leaves LevelMusic as it is and only swaps back from
             // mission-failed music.
-            MissionFailedAudio.SetActive(false);
+            if (MissionFailedAudio != null)
+                MissionFailedAudio.SetActive(false);
             GameplayMusicAudio.SetActive(true);
         }
         catch (Exception)
@@ -350,7 +355,8 @@ public class MusicManager : TrickBehaviour2D
         {
             // Gameplay music is switched off before mission-failed music is switched on, so only
             // one of the two is active afterwards.
-            GameplayMusicAudio.SetActive(false);
+            if (GameplayMusicAudio != null)
+                GameplayMusicAudio.SetActive(false);
             MissionFailedAudio.SetActive(true);
         }
         catch (Exception)
