@@ -93,7 +93,7 @@ public class Ball2d : TrickBehaviour2D
 	{
 		Flipper2d flipper = collision.gameObject.GetComponentInParent<Flipper2d>();
 		if (flipper != null)
-			flipper.ExitCollision();
+			flipper.ExitCollision(gameObject);
 	}
 
 	/// <summary>

@@ -86,14 +86,15 @@ public class Flipper2d : TrickBehaviour2D
         }
     }
 
-    public void ExitCollision()
+    public void ExitCollision(GameObject collisionObject)
     {
         if (_collidingObjects.Count.Equals(0))
         {
             return;
         }
-        _collision = false;
-        _collidingObjects.Clear();
+        // Only the ball that left is dropped, so a ball still lying on the flipper is kicked by the next flip.
+        _collidingObjects.Remove(collisionObject);
+        _collision = !_collidingObjects.Count.Equals(0);
     }
 
     public void FlipUpAnimation()

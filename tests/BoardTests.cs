@@ -94,6 +94,14 @@ public class BoardTests : IDisposable
 		Assert.NotEqual(Vector2.zero, other.GetComponent<Rigidbody2D>().velocity);
 		Touching(12, LeftHalf);
 		Assert.Equal(30f, flipper.Collider.transform.localEulerAngles.z, 1);
+
+		// One ball rolling off leaves the other on the flipper, and the next flip still kicks it.
+		Host.Step();
+		Host.Run(0.2f);
+		Host.CollideExit(flipper.Collider.gameObject, other);
+		ball.GetComponent<Rigidbody2D>().velocity = Vector2.zero;
+		Touching(1, LeftHalf);
+		Assert.NotEqual(Vector2.zero, ball.GetComponent<Rigidbody2D>().velocity);
 	}
 
 	[Fact]
