@@ -422,7 +422,6 @@ public class LeaderboardsController : TrickBehaviour2D
             }
             else
             {
-                List<LeaderBoardEntry> entryList = new List<LeaderBoardEntry>();
                 var node = JSON.Parse(w.text);
                 var values = node["values"];
 
@@ -619,7 +618,6 @@ public class LeaderboardsController : TrickBehaviour2D
             }
             else
             {
-                List<LeaderBoardEntry> entryList = new List<LeaderBoardEntry>();
                 var node = JSON.Parse(w.text);
                 var values = node["values"];
 
@@ -753,12 +751,9 @@ public class LeaderboardsController : TrickBehaviour2D
     /// </summary>
     private class LeaderBoardSort : IComparer<LeaderBoardEntry>
     {
-        public int Compare(LeaderBoardEntry _objA, LeaderBoardEntry _objB)
+        public int Compare(LeaderBoardEntry x, LeaderBoardEntry y)
         {
-            int _a = _objA.IntScore;
-            int _b = _objB.IntScore;
-
-            return _b.CompareTo(_a);
+            return y.IntScore.CompareTo(x.IntScore);
         }
     }
 }

@@ -172,7 +172,7 @@ public class LevelPanelManager : TrickBehaviour2D {
 		
 		// One of the two score fields is non-null, as UpdateLevel requires. The size is saved
 		// before doubling, for example 40 to 80 in 0.2 s and back to 40 in 0.3 s.
-		_scoreOriginalFontSize = LevelScore != null ? (int) LevelScore.fontSize : (int) TextMeshLevelScore.fontSize;
+		_scoreOriginalFontSize = LevelScore != null ? LevelScore.fontSize : (int) TextMeshLevelScore.fontSize;
 		
 		int from = _scoreOriginalFontSize;
 		int to = _scoreOriginalFontSize * 2;
@@ -189,7 +189,7 @@ public class LevelPanelManager : TrickBehaviour2D {
 	}
 
 	void RestoreFontSize() {
-		int from = LevelScore != null ? (int) LevelScore.fontSize : (int) TextMeshLevelScore.fontSize;
+		int from = LevelScore != null ? LevelScore.fontSize : (int) TextMeshLevelScore.fontSize;
 		int to = _scoreOriginalFontSize;
 		DOTween.To(()=> from, x=> from = x, to, 0.3f).SetUpdate(true).OnUpdate(()=>UpdateFontSize(from)).SetEase(Ease.OutBounce);
 	}
@@ -260,7 +260,7 @@ public class LevelPanelManager : TrickBehaviour2D {
 	/// at exactly three.
 	/// </summary>
 	void UpdateStars(int starsCount) {
-		Color transparent = new Color(1f, 1f, 1f, 0f);
+		Color transparent = GlobalDeclarations.WhiteClearColor;
 		Star3.color = starsCount == 3 ? Color.white : transparent;
 		Star2.color = starsCount >= 2 ? Color.white : transparent;
 		Star1.color = starsCount >= 1 ? Color.white : transparent;

@@ -93,8 +93,7 @@ public class MapCamera : TrickBehaviour2D
 			toPosition.y = Bounds.max.y - Camera.orthographicSize;
 		}
 		
-		Vector2 cameraPosition = transform.position;
-		Vector2 from = cameraPosition;
+		Vector2 from = transform.position;
 		Vector2 to = toPosition;		
 		// This tweens a local copy so every step passes through CenterCamera. Its id is the
 		// transform, so transform.DOKill on touch stops it and the drag takes over.
@@ -190,10 +189,9 @@ public class MapCamera : TrickBehaviour2D
 		_timeDown = 0;
 		_stopped = false;
 		
-		Vector3 direction = Vector3.zero;
 		// The flick extends the last frame's vertical screen delta five times. A final 20 px move
 		// adds 100 px beyond the release point.
-		direction = Vector3.up * (curPosition.y - _prevPosition.y) * 5;
+		Vector3 direction = Vector3.up * (curPosition.y - _prevPosition.y) * 5;
 		Vector3 endPosition = curPosition + direction;
 		
 		// The last drag step is applied before the flick target is computed. _prevPosition still

@@ -38,8 +38,6 @@ public class PinballCadetMainMenuManager : TrickBehaviour2D
 
     private void Start()
     {
-        bool tutorialCompleted = PlayerPrefs.GetInt(GlobalDeclarations.Tutorial1_ControlsComplete, 0) > 0;
-
         _nextScene = NextSceneName;
 
         // These keys are written on every menu start, whatever the tutorial state, and before the
@@ -72,7 +70,7 @@ public class PinballCadetMainMenuManager : TrickBehaviour2D
             // the menu until ChangeScene releases it.
             async.allowSceneActivation = false;
         }
-        catch (Exception ex)
+        catch (Exception)
         {
             // If starting the async load throws, the scene is loaded synchronously instead.
             SceneManager.LoadScene(_nextScene);
@@ -89,7 +87,7 @@ public class PinballCadetMainMenuManager : TrickBehaviour2D
             // Start the async load of our control scene.
             LoadSceneAsync();
         }
-        catch (Exception ex)
+        catch (Exception)
         {
             SceneManager.LoadScene(_nextScene);
         }

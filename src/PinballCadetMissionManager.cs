@@ -181,7 +181,7 @@ public class PinballCadetMissionManager : TrickBehaviour2D
         // pct is the fraction of balls still uncollected. Energy is rescaled so that it reaches 1
         // at the completion threshold. With 10 balls and a threshold of 0.2, collecting 4 gives
         // pct 0.6 and energy 0.4 / 0.8 = 0.5.
-        float pct = ((float) _currentEnergyBalls / (float) _totalEnergyBalls);
+        float pct = ((float) _currentEnergyBalls / _totalEnergyBalls);
         CurrentEnergyPercentage = (1 - pct) / (1 - GlobalDeclarations.EnergyBallCompletionPercentage);
         CurrentEnergyPercentage = CurrentEnergyPercentage > 1 ? 1 : CurrentEnergyPercentage;
 

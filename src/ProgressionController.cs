@@ -68,7 +68,7 @@ public class ProgressionController : TrickBehaviour2D
 
     public static float PerLevelMultiplier()
     {
-        return 1 + (float) GetCurrentEffectPercentage() / 100.0f;
+        return 1 + GetCurrentEffectPercentage() / 100.0f;
     }
 
     public static int GetCurrentEffectPercentage()
@@ -207,17 +207,13 @@ public class ProgressionController : TrickBehaviour2D
     {
         MissionBadge badge = BadgesConfig.GetMissionBadgeByType(badgeType);
         int timesComplete = PinballCadetMissionManager.GetAmount(badge.MissionCompletionKey);
-        int badgeLevel = GetBadgeLevelInternal(timesComplete);
-
-        return badgeLevel;
+        return GetBadgeLevelInternal(timesComplete);
     }
 
     public static int GetBadgeLevel(MissionBadge badge)
     {
         int timesComplete = PinballCadetMissionManager.GetAmount(badge.MissionCompletionKey);
-        int badgeLevel = GetBadgeLevelInternal(timesComplete);
-
-        return badgeLevel;
+        return GetBadgeLevelInternal(timesComplete);
     }
 
     public static float GetBadgeEffectMultiplier(GlobalDeclarations.BadgeType badgeType)

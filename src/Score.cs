@@ -44,7 +44,7 @@ public class Score : TrickBehaviour2D
             // start.
             StartCoroutine(EnableAnimationIn(AnimationDelay));
         }
-        catch (Exception ex)
+        catch (Exception)
         {
         }
     }
@@ -55,7 +55,7 @@ public class Score : TrickBehaviour2D
         {
 
         }
-        catch (Exception ex)
+        catch (Exception)
         {
         }
     }
@@ -68,7 +68,7 @@ public class Score : TrickBehaviour2D
             _scoreAnimator.enabled = true;
             _scoreAnimator.Play(_scoreAnimator.runtimeAnimatorController.animationClips[0].name, 0, 0);
         }
-        catch (Exception ex)
+        catch (Exception)
         {
 
         }
@@ -82,7 +82,7 @@ public class Score : TrickBehaviour2D
             _scoreAnimator.enabled = false;
             TrickPoolManager.Instance.DespawnPooledObject(transform);
         }
-        catch (Exception ex)
+        catch (Exception)
         {
         }
     }
@@ -99,7 +99,7 @@ public class Score : TrickBehaviour2D
                 ScoreSprites[i].enabled = false;
             }
         }
-        catch (Exception ex)
+        catch (Exception)
         {
         }
     }
@@ -111,7 +111,7 @@ public class Score : TrickBehaviour2D
             ScoreSprites[index].enabled = true;
             ScoreSprites[index].sprite = sprite;
         }
-        catch (Exception ex)
+        catch (Exception)
         {
         }
     }

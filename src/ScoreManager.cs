@@ -69,7 +69,7 @@ public class ScoreManager : TrickBehaviour2D
             }
             return scoreObject;
         }
-        catch (Exception e)
+        catch (Exception)
         {
             return null;
         }

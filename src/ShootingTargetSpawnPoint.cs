@@ -6,7 +6,7 @@ public class ShootingTargetSpawnPoint : TrickBehaviour2D
     {
         // Created as a sibling under the same parent, so the target's parent.parent lookup finds
         // the group. The marker is removed afterwards.
-        var target = Instantiate(EnemyManager.Instance.ShootingTargetTemplate, transform.position, transform.rotation,
+        Instantiate(EnemyManager.Instance.ShootingTargetTemplate, transform.position, transform.rotation,
             transform.parent);
 
         Destroy(this.gameObject);

@@ -114,8 +114,6 @@ public class SimplePointPath : TrickBehaviour2D, IFollowPath
             walker.transform.position = PathPoints[0].transform.position;
         }
 
-        var followPath = PathPoints;
-
         if (walker != null)
         {
             try

@@ -39,7 +39,7 @@ public class StarController : TrickBehaviour2D
 	void InternalSpawn(Vector3 position, bool placeAtRandomSpawnPoint, int layer, int sortingLayerId, int sortingOrder, bool isSecondFloor)
 	{
 		Star2d star;
-		GameObject newStar = Instantiate(_starPrefab) as GameObject;
+		GameObject newStar = Instantiate(_starPrefab);
 		star = newStar.GetComponent<Star2d>();
 		star.transform.parent = this.transform;
 		star.transform.position = position;			

@@ -34,8 +34,7 @@ public class Switch : TrickBehaviour2D
 		// A pressed switch ignores further hits.
 		if(_pressed)
 			return;
-		string _tag = collision.gameObject.tag;
-		if(!_tag.Equals("BALL"))
+		if(!collision.gameObject.tag.Equals("BALL"))
 		   return;
 		_spriteRenderer.sprite = PressedSprite;
 		_pressed = true;

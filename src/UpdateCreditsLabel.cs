@@ -20,7 +20,7 @@ public class UpdateCreditsLabel : TrickBehaviour2D
         {
             _creditsLabel.text = InventoryManager.Instance.GetCreditsAmount().ToString();
         }
-        catch (Exception ex)
+        catch (Exception)
         {
 
         }

@@ -177,10 +177,7 @@ public class VideoReward : TrickBehaviour2D
 
         if (success)
         {
-            DateTime lastSaveDate = saveDate;
-            DateTime rightNow = DateTime.Now;
-            
-            double totalMinutes = (rightNow - lastSaveDate).TotalMinutes;
+            double totalMinutes = (DateTime.Now - saveDate).TotalMinutes;
             if (totalMinutes > GlobalDeclarations.MinTimeBetweenVideos )
             {
                 if (totalMinutes < GlobalDeclarations.MaxTimeBetweenVideos)
