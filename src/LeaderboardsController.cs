@@ -21,7 +21,7 @@ public class LeaderboardsController : TrickBehaviour2D
     public List<LeaderBoardEntry> MonthlyScores;
 
     private GlobalDeclarations.ServiceStatus _allTimeStatus;
-    private GlobalDeclarations.ServiceStatus _monthlytatus;
+    private GlobalDeclarations.ServiceStatus _monthlyStatus;
     private GlobalDeclarations.ServiceStatus _weeklyStatus;
 
     private Coroutine _loginCoroutine;
@@ -123,7 +123,7 @@ public class LeaderboardsController : TrickBehaviour2D
         // Statuses are reset first, so IsLeaderboardReady reports false until each reload
         // completes.
         _allTimeStatus = GlobalDeclarations.ServiceStatus.NotLoaded;
-        _monthlytatus = GlobalDeclarations.ServiceStatus.NotLoaded;
+        _monthlyStatus = GlobalDeclarations.ServiceStatus.NotLoaded;
         _weeklyStatus = GlobalDeclarations.ServiceStatus.NotLoaded;
 
         // The requests are staggered at 2, 4 and 8 seconds. Each successful retrieve then fetches
@@ -147,7 +147,7 @@ public class LeaderboardsController : TrickBehaviour2D
             case GlobalDeclarations.LeaderboardType.Alltime:
                 return (_allTimeStatus == GlobalDeclarations.ServiceStatus.Error);
             case GlobalDeclarations.LeaderboardType.Monthly:
-                return (_monthlytatus == GlobalDeclarations.ServiceStatus.Error);
+                return (_monthlyStatus == GlobalDeclarations.ServiceStatus.Error);
             case GlobalDeclarations.LeaderboardType.Weekly:
                 return (_weeklyStatus == GlobalDeclarations.ServiceStatus.Error);
         }
@@ -239,7 +239,7 @@ public class LeaderboardsController : TrickBehaviour2D
             case GlobalDeclarations.LeaderboardType.Alltime:
                 return (_allTimeStatus == GlobalDeclarations.ServiceStatus.Ready);
             case GlobalDeclarations.LeaderboardType.Monthly:
-                return (_monthlytatus == GlobalDeclarations.ServiceStatus.Ready);
+                return (_monthlyStatus == GlobalDeclarations.ServiceStatus.Ready);
             case GlobalDeclarations.LeaderboardType.Weekly:
                 return (_weeklyStatus == GlobalDeclarations.ServiceStatus.Ready);
         }
@@ -301,7 +301,7 @@ public class LeaderboardsController : TrickBehaviour2D
                 _alltimeCoroutine = StartCoroutine(_RetrieveScoresFromService(leaderboardName, leaderboardType, delay));
                 break;
             case GlobalDeclarations.LeaderboardType.Monthly:
-                _monthlytatus = GlobalDeclarations.ServiceStatus.NotLoaded;
+                _monthlyStatus = GlobalDeclarations.ServiceStatus.NotLoaded;
                 leaderboardName = GlobalDeclarations.MonthlyLeaderboardName;
 
                 CancelCoroutine(_monthlyCoroutine);
@@ -736,7 +736,7 @@ public class LeaderboardsController : TrickBehaviour2D
                 _allTimeStatus = status;
                 break;
             case GlobalDeclarations.LeaderboardType.Monthly:
-                _monthlytatus = status;
+                _monthlyStatus = status;
                 break;
             case GlobalDeclarations.LeaderboardType.Weekly:
                 _weeklyStatus = status;

@@ -297,7 +297,7 @@ public class LevelUpBlock : TrickBehaviour2D {
         }
     }
 
-    private void SetInitialStats( out int initialLevel, out GlobalDeclarations.PlayerRanks initialRank, out float inialFill, out int initialXP){
+    private void SetInitialStats( out int initialLevel, out GlobalDeclarations.PlayerRanks initialRank, out float initialFill, out int initialXP){
 
         GlobalDeclarations.PlayerRanks currentRank = ProgressionController.GetCurrentRank();
 
@@ -324,7 +324,7 @@ public class LevelUpBlock : TrickBehaviour2D {
 
         initialLevel = currentLevel;
         initialRank = currentRank;
-        inialFill = PlayerLevelProgressBar.fillAmount;
+        initialFill = PlayerLevelProgressBar.fillAmount;
 
         // The starting counter value comes from scoreThreshold, read before the score is saved.
         initialXP = scoreThreshold;

@@ -87,7 +87,7 @@ public class MapLevelUIManager : TrickBehaviour2D
 		panelManager.OpenPanel();
 		
 		// Crossfade over 1 s: map music out, store music in. CloseStore reverses it.
-		SetSeceneVolumeGradually(1f, 0);
+		SetSceneVolumeGradually(1f, 0);
 		SetStoreVolumeGradually(1f, 1);
 	}
 	
@@ -98,7 +98,7 @@ public class MapLevelUIManager : TrickBehaviour2D
 		var panelManager = StorePopUp.GetComponent<LevelPanelManager>();
 		panelManager.ClosePanel();
 		
-		SetSeceneVolumeGradually(1f, 1);
+		SetSceneVolumeGradually(1f, 1);
 		SetStoreVolumeGradually(1f, 0);
 	}
 	
@@ -131,7 +131,7 @@ public class MapLevelUIManager : TrickBehaviour2D
 		panelManager.ClosePanel();
 	}
 	
-	private void SetSeceneVolumeGradually(float duration, float toVolume)
+	private void SetSceneVolumeGradually(float duration, float toVolume)
 	{
 		SceneMusic.DOFade(toVolume, duration);
 	}

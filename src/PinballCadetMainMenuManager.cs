@@ -167,10 +167,10 @@ public class PinballCadetMainMenuManager : TrickBehaviour2D
 
     public void OpenOutOfCreditsPopUp()
     {
-        LevelPanelManager outOfCreditsPopUpPannelManager = OutOfCreditsPopUp.GetComponent<LevelPanelManager>();
+        LevelPanelManager outOfCreditsPopUpPanelManager = OutOfCreditsPopUp.GetComponent<LevelPanelManager>();
 
         OutOfCreditsPopUp.SetActive(true);
-        outOfCreditsPopUpPannelManager.OpenPanel();
+        outOfCreditsPopUpPanelManager.OpenPanel();
     }
 
     public void CloseOutOfCreditsPopUp(bool resetButton=true)
