@@ -144,13 +144,13 @@ public class Bumper2d : TrickBehaviour2D
         // added.
         scoreToAdd = ScoreManager.ApplyMultipliers(scoreToAdd, GlobalDeclarations.BadgeType.None);
         ScoreManager.Instance.AddScore(scoreToAdd);
-        Vector3 enemyPosition = transform.position + Vector3.up * .5f;
+        Vector3 scorePopupPosition = transform.position + Vector3.up * .5f;
         if (IsSlingshot)
         {
             // Slingshot popups sit 1.5 units above the pivot instead of 0.5.
-            enemyPosition.y += 1;
+            scorePopupPosition.y += 1;
         }
-        ScoreManager.Instance.ShowScore(scoreToAdd, enemyPosition);
+        ScoreManager.Instance.ShowScore(scoreToAdd, scorePopupPosition);
 
         AnimationsManager.CameraShake(GlobalDeclarations.BumperHitShake);
 

@@ -251,7 +251,7 @@ public class Flipper2d : TrickBehaviour2D
     private float ImpactBall()
     {
         float delay = 0;
-        bool first = false;
+        bool cameraShaken = false;
         if (!_collidingObjects.Count.Equals(0) && _collision)
         {
             for (int i = 0; i < _collidingObjects.Count; i++)
@@ -284,17 +284,17 @@ public class Flipper2d : TrickBehaviour2D
                 objectRigidbody.AddForce(forceAmount, ForceMode2D.Impulse);
                 delay = GlobalDeclarations.FlipUpActivationDelay;
                 // The camera shakes once per pass, for the first ball kicked.
-                if (!first)
+                if (!cameraShaken)
                 {
-                    CalculateCameraShake(1.5f * directionForce);
+                    ShakeCamera(1.5f * directionForce);
                 }
-                first = true;
+                cameraShaken = true;
             }
         }
         return delay;
     }
 
-    private void CalculateCameraShake(Vector3 magnitude)
+    private void ShakeCamera(Vector3 magnitude)
     {
         string shake = RightFlipper ? GlobalDeclarations.FlipperRightShake : GlobalDeclarations.FlipperLeftShake;
         AnimationsManager.CameraShake(shake);

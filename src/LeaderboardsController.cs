@@ -425,17 +425,17 @@ public class LeaderboardsController : TrickBehaviour2D
                 var node = JSON.Parse(w.text);
                 var values = node["values"];
 
-                var validString = values.AsArray;
+                var valuesArray = values.AsArray;
 
                 // The reply's "values" holds the player id, token and nickname in that order; a
                 // reply without the nickname keeps the player's name. Fewer than two entries is
                 // treated as a service error, and an id or token of "0" as wrong credentials.
-                if (validString.Count < 2)
+                if (valuesArray.Count < 2)
                 {
                     //Something went wrong. Return an error msg.
                     callback(GlobalStrings.LogInError);
                 }
-                else if (validString[0].Value.Equals("0") || validString[1].Value.Equals("0"))
+                else if (valuesArray[0].Value.Equals("0") || valuesArray[1].Value.Equals("0"))
                 {
                     //E-mail or password are incorrect.
                     callback(GlobalStrings.EmailOrPassIncorrect);
@@ -443,9 +443,9 @@ public class LeaderboardsController : TrickBehaviour2D
                 else
                 {
                     //Login succesful. Save the user's credentials.
-                    string playerId = validString[0].Value;
-                    string playerToken = validString[1].Value;
-                    string nickname = validString.Count > 2 ? validString[2].Value : GetPlayerName();
+                    string playerId = valuesArray[0].Value;
+                    string playerToken = valuesArray[1].Value;
+                    string nickname = valuesArray.Count > 2 ? valuesArray[2].Value : GetPlayerName();
 
                     PlayerPrefs.SetString(GlobalDeclarations.PlayerNameKey, nickname);
                     PlayerPrefs.SetString(GlobalDeclarations.PlayerIdKey, playerId);

@@ -79,11 +79,11 @@ public class LevelUpBlock : TrickBehaviour2D {
         GlobalDeclarations.PlayerRanks newRank = ProgressionController.GetCurrentRank();
         int newEffect = ProgressionController.GetCurrentEffectPercentage();
 
-        int scoreThreshold; int newProgress;
-        float maxProgress = ProgressionController.GetProgressToNextLevel( out scoreThreshold, out newProgress);
-        // A threshold of -1 marks max level, so the bar target is forced full.
-        if( scoreThreshold == -1)
-            maxProgress = 1f;
+        int levelXP; int requiredXP;
+        float newFill = ProgressionController.GetProgressToNextLevel( out levelXP, out requiredXP);
+        // An XP of -1 marks max level, so the bar target is forced full.
+        if( levelXP == -1)
+            newFill = 1f;
 
         int totalLevelDelta = newLevel - initialLevel;
         float totalFillLength = 0f;
@@ -92,20 +92,20 @@ public class LevelUpBlock : TrickBehaviour2D {
 
         if( totalLevelDelta == 0){
             //player won't level up
-            if( scoreThreshold == -1){
+            if( levelXP == -1){
                 // No level gained at max level: no steps are built and no coroutine starts.
                 return maxAnimationLength; //max level
             }
 
-            totalFillLength = maxProgress - initialFill;
+            totalFillLength = newFill - initialFill;
             
             //[FILL]
             BarStep first = new BarStep();
             first.fromFill = initialFill;
-            first.toFill = maxProgress;
+            first.toFill = newFill;
             first.stepDuration = maxAnimationLength;
             first.fromValue = initialXP;
-            first.toValue = scoreThreshold;
+            first.toValue = levelXP;
             first.nextLevelValue = ProgressionController.GetNextXPFromCurrentLevel( initialLevel);
             first.stepLevel = initialLevel;
             
@@ -116,7 +116,7 @@ public class LevelUpBlock : TrickBehaviour2D {
             // This is the distance in bar widths. For example, starting at 0.6, gaining 2 levels
             // and ending at 0.3 gives (2-1) + 0.4 + 0.3 = 1.7 widths, which lasts max(0.85, base
             // length) seconds.
-            totalFillLength = (totalLevelDelta - 1) + (1f - initialFill) + maxProgress;
+            totalFillLength = (totalLevelDelta - 1) + (1f - initialFill) + newFill;
             maxAnimationLength = totalFillLength / 2f > GlobalDeclarations.ScoreTallyAnimationBaseLength ? totalFillLength / 2f : GlobalDeclarations.ScoreTallyAnimationBaseLength;
             
             // This builds totalLevelDelta + 1 steps: a partial first fill, then full middle fills,
@@ -140,14 +140,14 @@ public class LevelUpBlock : TrickBehaviour2D {
                 }else if( i == totalLevelDelta){
                     //[LEVEL UP] end
                     step.fromFill = 0f;
-                    step.toFill = maxProgress;
-                    step.stepDuration = maxAnimationLength * (maxProgress / totalFillLength);
+                    step.toFill = newFill;
+                    step.stepDuration = maxAnimationLength * (newFill / totalFillLength);
                     step.fromValue = 0;
                     step.stepLevel = newLevel;
                     step.nextLevelValue = ProgressionController.GetNextXPFromCurrentLevel( newLevel);
                     // At max level the counter ends at the level's full value, because the
                     // threshold is -1 there.
-                    step.toValue = newLevel == GlobalDeclarations.MaxLevel ? step.nextLevelValue: scoreThreshold;
+                    step.toValue = newLevel == GlobalDeclarations.MaxLevel ? step.nextLevelValue: levelXP;
 
                 }else{
                     // 1...n steps - does not count if it the last one (there is no n+1 step)
@@ -227,18 +227,18 @@ public class LevelUpBlock : TrickBehaviour2D {
     void AnimateText( TextMeshProUGUI text, float sizeIncrease) {
         // Each label's own size, kept from its first animation, so a bounce that starts before the
         // last one settles still returns to it.
-        float _originalFontSize;
-        if( !_originalFontSizes.TryGetValue( text, out _originalFontSize))
-            _originalFontSizes[text] = _originalFontSize = text.fontSize;
+        float originalFontSize;
+        if( !_originalFontSizes.TryGetValue( text, out originalFontSize))
+            _originalFontSizes[text] = originalFontSize = text.fontSize;
 
-        float fromSize = _originalFontSize;
-        float toSize = _originalFontSize * sizeIncrease;
+        float fromSize = originalFontSize;
+        float toSize = originalFontSize * sizeIncrease;
 
         DOTween.To( () => fromSize, x => fromSize = x, toSize, 0.2f).OnUpdate( () => {
             UpdateFontSize( fromSize, text);
         }).SetEase( Ease.OutBounce)
             .OnComplete(()=> {
-                RestoreFontSize( _originalFontSize, text);
+                RestoreFontSize( originalFontSize, text);
         }).SetUpdate( true);
     }
 
@@ -311,12 +311,12 @@ public class LevelUpBlock : TrickBehaviour2D {
         PlayerRankBadge.sprite = ProgressionController.Instance.BadgeLevelSprite[ (int)currentRank];
         PlayerRankBlockBg.sprite = ProgressionController.Instance.BlockRankBgSprite[ (int)currentRank];
 
-        int scoreThreshold; int currentProgress;
-        float maxProgress = ProgressionController.GetProgressToNextLevel( out scoreThreshold, out currentProgress);
+        int levelXP; int requiredXP;
+        float currentFill = ProgressionController.GetProgressToNextLevel( out levelXP, out requiredXP);
         
-        if( scoreThreshold != -1){
-            PlayerLevelProgress.text = string.Format(GlobalStrings.PlayerLevelProgressTemplate, scoreThreshold, currentProgress);
-            PlayerLevelProgressBar.fillAmount = maxProgress;
+        if( levelXP != -1){
+            PlayerLevelProgress.text = string.Format(GlobalStrings.PlayerLevelProgressTemplate, levelXP, requiredXP);
+            PlayerLevelProgressBar.fillAmount = currentFill;
         }else {
             PlayerLevelProgress.text = GlobalStrings.MaxLevel;
             PlayerLevelProgressBar.fillAmount = 1f;
@@ -326,8 +326,8 @@ public class LevelUpBlock : TrickBehaviour2D {
         initialRank = currentRank;
         initialFill = PlayerLevelProgressBar.fillAmount;
 
-        // The starting counter value comes from scoreThreshold, read before the score is saved.
-        initialXP = scoreThreshold;
+        // The starting counter value comes from levelXP, read before the score is saved.
+        initialXP = levelXP;
     }
 
 

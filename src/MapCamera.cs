@@ -39,9 +39,9 @@ public class MapCamera : TrickBehaviour2D
 		// IsScrollEnabled must already be true here, or MoveCamera returns without clamping. The
 		// 0.01 nudge sends the starting position through SetPosition, so it is clamped before the
 		// first frame.
-		Vector3 prevPosition = transform.position;
-		prevPosition.y = prevPosition.y + 0.01f;
-		MoveCamera(transform.position, prevPosition);
+		Vector3 nudgedPosition = transform.position;
+		nudgedPosition.y = nudgedPosition.y + 0.01f;
+		MoveCamera(transform.position, nudgedPosition);
 	}
 	
 	public void OnDrawGizmos()

@@ -6,10 +6,9 @@ using UnityEngine;
 /// </summary>
 public class MovingBox : TrickBehaviour2D
 {
-    public void Move(Vector3 to, float delay)
+    public void Move(Vector3 to, float duration)
     {
-        // The delay argument is the travel time in seconds.
-        transform.DOMove(to, delay).OnComplete(ArrivedToPosition);
+        transform.DOMove(to, duration).OnComplete(ArrivedToPosition);
     }
 
     private void ArrivedToPosition()

@@ -220,9 +220,9 @@ public class PinballCadetMainMenuManager : TrickBehaviour2D
     public void OpenLogInPopUp()
     {
         MusicManager.Instance.PlayButtonPressedSound();
-        LevelPanelManager miniShopPopUpPanelManager = LogInPopUp.GetComponent<LevelPanelManager>();
+        LevelPanelManager logInPopUpPanelManager = LogInPopUp.GetComponent<LevelPanelManager>();
         LogInPopUp.SetActive(true);
-        miniShopPopUpPanelManager.OpenPanel();
+        logInPopUpPanelManager.OpenPanel();
     }
 
     public void OpenMissionsPopUp()
@@ -258,9 +258,9 @@ public class PinballCadetMainMenuManager : TrickBehaviour2D
     public void OpenLeaderboardsPopUp()
     {
         MusicManager.Instance.PlayButtonPressedSound();
-        LevelPanelManager miniShopPopUpPanelManager = LeaderBoardsPopUp.GetComponent<LevelPanelManager>();
+        LevelPanelManager leaderboardsPopUpPanelManager = LeaderBoardsPopUp.GetComponent<LevelPanelManager>();
         LeaderBoardsPopUp.SetActive(true);
-        miniShopPopUpPanelManager.OpenPanel();
+        leaderboardsPopUpPanelManager.OpenPanel();
     }
 
     public void CloseLeaderboardsPopUp()

@@ -38,15 +38,15 @@ public abstract class PlayerProjectile : TrickBehaviour2D
 		// The path bows to the right when the endpoint lies right of the start, and to the left
 		// otherwise.
 		int dir = (distance.x < 0) ? -1 : 1;             //dirct = 1 means right
-		Vector3[] tmp_path = new Vector3[5];
-		tmp_path[0] = _initialPosition;
+		Vector3[] path = new Vector3[5];
+		path[0] = _initialPosition;
 		// At the quarter, half and three-quarter points, the path bulges 0.5, 0.9 and 0.7 units
 		// sideways.
-		tmp_path[1] = _initialPosition + distance*0.25f + Vector3.right*dir*0.5f;
-		tmp_path[2] = _initialPosition + distance*0.5f + Vector3.right*dir*0.9f;
-		tmp_path[3] = _initialPosition + distance*0.75f + Vector3.right*dir*0.7f;
-		tmp_path[4] = _endPosition;
-		return tmp_path;		
+		path[1] = _initialPosition + distance*0.25f + Vector3.right*dir*0.5f;
+		path[2] = _initialPosition + distance*0.5f + Vector3.right*dir*0.9f;
+		path[3] = _initialPosition + distance*0.75f + Vector3.right*dir*0.7f;
+		path[4] = _endPosition;
+		return path;		
 	}
 	
 	public void DestinationReached()

@@ -12,7 +12,7 @@ public class PowerPanelController : TrickBehaviour2D
 
     public static GameObject SaverBallRoot;
     public static GameObject SaverBall;
-    private bool _menuEntranceReady;
+    private bool _menuEntrancePlayed;
 
     public override void Awake()
     {
@@ -48,10 +48,10 @@ public class PowerPanelController : TrickBehaviour2D
     public void AnimateMenuEntrance()
     {
         // The entrance clip plays only on the first call. Later calls do nothing.
-        if (!_menuEntranceReady) { 
+        if (!_menuEntrancePlayed) { 
             animator.Play(animator.runtimeAnimatorController.animationClips[0].name, 0, 0);
         }
-        _menuEntranceReady = true;
+        _menuEntrancePlayed = true;
     }
 
     public void AnimateMenuExit()

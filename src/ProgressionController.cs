@@ -271,9 +271,9 @@ public class ProgressionController : TrickBehaviour2D
             // PerLevelXP[i] is the XP at which level i + 1 starts. Each step is XPBase × (i +
             // 1)^XPFactor rounded to the nearest 100. With base 1000 and factor 1.5 the steps are
             // 1000 and 2800, so the table starts 0, 1000, 3800.
-            float targetXP = GlobalDeclarations.XPBase * Mathf.Pow(i + 1, GlobalDeclarations.XPFactor);
+            float stepXP = GlobalDeclarations.XPBase * Mathf.Pow(i + 1, GlobalDeclarations.XPFactor);
             PerLevelXP[i] = currXP;
-            currXP += Convert.ToInt32(Math.Round(Convert.ToDouble(targetXP)/100, 0)*100);
+            currXP += Convert.ToInt32(Math.Round(Convert.ToDouble(stepXP)/100, 0)*100);
         }
     }
 

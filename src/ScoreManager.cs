@@ -60,11 +60,11 @@ public class ScoreManager : TrickBehaviour2D
             // get 5, 0 and 3. A minus sign fails to parse and is skipped.
             for (int i = 0; i < scoreString.Length; i++)
             {
-                int result = 0;
-                bool success = int.TryParse(scoreString[scoreString.Length - 1 - i].ToString(), out result);
-                if (success && result < Numbers.Length)
+                int digit = 0;
+                bool success = int.TryParse(scoreString[scoreString.Length - 1 - i].ToString(), out digit);
+                if (success && digit < Numbers.Length)
                 {
-                    sc.SetSprite(i, Numbers[result]);
+                    sc.SetSprite(i, Numbers[digit]);
                 }
             }
             return scoreObject;

@@ -31,9 +31,9 @@ public class Star2d : TrickBehaviour2D
 			StarController.Instance.AddStarToList(this);
 	}
 	
-	void OnTriggerEnter2D(Collider2D __c)
+	void OnTriggerEnter2D(Collider2D other)
 	{
-		if(!isCollected && __c.CompareTag("BALL"))
+		if(!isCollected && other.CompareTag("BALL"))
 		{
 			// Cancels the pending DoRandomStuff call, so the idle flourish cannot play over the
 			// collect animation.
